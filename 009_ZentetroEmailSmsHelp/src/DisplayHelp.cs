@@ -1,0 +1,123 @@
+using System;
+using System.Windows.Forms;
+using System.Security;
+using System.Runtime.InteropServices;
+using System.Threading;
+using Microsoft.Win32;
+using System.Diagnostics;
+using System.Text;
+using Zentetro.RegistryFunctions;
+
+
+
+namespace Zentetro.EmailSmsHelp
+{
+	// A delegate type for hooking up help events. 
+	public delegate void DisplayHelpEventHandler(); 
+
+	public class DisplayHelp
+	{
+		[DllImport("user32.dll")]
+		private static extern int GetForegroundWindow();
+
+		[DllImport("user32.dll")]
+		private static extern int GetWindowText(int hWnd, StringBuilder text, int count);
+		[DllImport("user32.dll", EntryPoint="GetFocus", CharSet=System.Runtime.InteropServices.CharSet.Auto)]
+
+		private static extern IntPtr GetFocus();
+		public DisplayHelp()
+		{
+		}
+
+		public static void ShowHelp()
+		{
+			try
+			{
+				HelpForm hlpForm = new HelpForm();
+				// Show then Hide gives the form a window handle, so it can own the help window
+				// while staying out of sight.
+				hlpForm.Show();
+				hlpForm.Hide();
+				Help.ShowHelp(hlpForm, HelpLocation()+"\\EmailSMSV2help.chm"); 
+			}
+			catch(Exception ex)
+			{
+				MessageBox.Show(ex.Message+"\n"+ex.StackTrace);
+			}
+		}
+
+		public static void ShowHelp2()
+		{
+			Control currentControl=null;
+			try
+			{
+				IntPtr ihwnd=GetFocus();
+				if (ihwnd!=IntPtr.Zero)
+				{
+					// FromHandle gives null when the focused window is not a managed control.
+					currentControl=Control.FromHandle( ihwnd );
+					Help.ShowHelp(currentControl, HelpLocation()+"\\EmailSMSV2help.chm"); 
+				}
+			}
+				
+			catch(Exception ex)
+			{
+				MessageBox.Show(ex.Message+"\n"+ex.StackTrace);
+			}
+		}
+
+		public static void ShowHelp(Control parent)
+		{
+			Help.ShowHelp(parent, HelpLocation()+"\\EmailSMSV2help.chm"); 
+
+			currentWindow();
+		}
+		private static void currentWindow()
+		{
+			// wait until the foreground window no longer has a title
+			int hwnd=0;
+			StringBuilder windowTitle=new System.Text.StringBuilder(256);
+			try
+			{
+				hwnd = GetForegroundWindow();
+				// The title is read once before polling so the loop starts from the window that
+				// was in front when help opened.
+				GetWindowText(hwnd,windowTitle,256); 
+				// Polls every 500 ms on the calling thread and returns only once the title reads
+				// empty, which blocks the caller until then.
+				for (;;)
+				{
+					Thread.Sleep(500);
+					windowTitle.Remove(0,windowTitle.Length);
+					GetWindowText(hwnd,windowTitle,256); 
+					if (windowTitle.Length==0) 
+						break;
+				}
+			}
+			catch
+			{
+
+			}
+		}
+		private static string HelpLocation()
+		{
+			string HelpLocation="";
+			try
+			{
+				HelpLocation=Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles).ToString();
+				// Only the "Dalvedor" distributor value picks the Dalvedor folder; any other
+				// value, including a missing one, falls back to zentetro.
+				if (RegistryFunctions.RegistryFunctions.ZentetroApplicationKey("Distributor")=="Dalvedor")
+                    HelpLocation = HelpLocation + @"\Optus\EmailSMS";
+				else
+                    HelpLocation = HelpLocation + @"\zentetro\EmailSMS";
+				return HelpLocation;
+			}
+			catch(Exception ex)
+			{
+				throw new Exception("DisplayHelp.Helplocation",ex);
+			}
+		}
+	}
+
+}
