@@ -514,6 +514,16 @@ namespace ZENRIRA
 
 		[DispId(-552)]
 		public extern virtual void AboutBox();
+
+		public extern virtual event DCalendarEvents_ClickEventHandler Click;
+		public extern virtual event DCalendarEvents_DblClickEventHandler DblClick;
+		public extern virtual event DCalendarEvents_KeyDownEventHandler KeyDown;
+		public extern virtual event DCalendarEvents_KeyPressEventHandler KeyPress;
+		public extern virtual event DCalendarEvents_KeyUpEventHandler KeyUp;
+		public extern virtual event DCalendarEvents_BeforeUpdateEventHandler BeforeUpdate;
+		public extern virtual event DCalendarEvents_AfterUpdateEventHandler AfterUpdate;
+		public extern virtual event DCalendarEvents_NewMonthEventHandler NewMonth;
+		public extern virtual event DCalendarEvents_NewYearEventHandler NewYear;
 	}
 
 	[ComVisible(false)]

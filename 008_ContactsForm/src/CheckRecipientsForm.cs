@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Zentetro.ErrorHandling;
 
-namespace ContactsForm
+namespace Zentetro.ContactsForm
 {
 	/// <summary>
 	/// Summary description for CheckRecipientsForm.

@@ -193,6 +193,7 @@ namespace Zentetro.ErrorHandling
 		/// </summary>
 		public string ErrorMsg
 		{
+			get {return _errMsg;}
 			set {_errMsg=value;}
 		}
 
