@@ -7,4 +7,4 @@ runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2
 scratch=$(mktemp -d)
 export HOME=$scratch MONO_REGISTRY_PATH=$scratch/registry MONO_IOMAP=all
 setup/install.sh
-xvfb-run -a mono "$runner" tests/bin/Debug/net48/Zentetro.Tests.dll -noshadow
+xvfb-run -a mono "$runner" tests/bin/Debug/net48/Zentetro.Tests.dll -noshadow -appdomains required

@@ -1359,7 +1359,7 @@ namespace Zentetro.RegistryFunctions
 			try
 			{
 				rKey = currentAccountKey();
-				rKey.SetValue("Proxy" , (useProxy) ? "true" : "false");
+				rKey.SetValue("proxy" , (useProxy) ? "true" : "false");
 			}
 			catch (Exception ex)
 			{
