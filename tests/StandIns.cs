@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 using Zentetro.RegistryFunctions;
 
@@ -42,6 +46,39 @@ namespace Zentetro.Tests
 			{
 				return false;
 			}
+		}
+
+		/// <summary>
+		/// Runs the action on this thread with a Windows Forms message loop, until done(dialogs) or
+		/// 20 seconds; every modal dialog that opens meanwhile is closed with OK, and its caption and
+		/// texts are collected in dialogs.
+		/// </summary>
+		public static List<string> Run(Action action, Func<List<string>, bool> done)
+		{
+			List<string> dialogs = new List<string>();
+			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+					{
+						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						dialogs.Add(form.Text + ": " + (text != null ? text.GetValue(form) : Texts(form)));
+						form.DialogResult = DialogResult.OK;
+					}
+				};
+				timer.Start();
+				action();
+				for (DateTime end = DateTime.Now.AddSeconds(20); !done(dialogs) && DateTime.Now < end; Thread.Sleep(10))
+					Application.DoEvents();
+			}
+			return dialogs;
+		}
+
+		static string Texts(Control control)
+		{
+			return control.Text + " " + string.Join(" ", control.Controls.Cast<Control>().Select(Texts));
 		}
 
 		/// <summary>Makes the gateway's demo account the default one, with no serial yet.</summary>

@@ -35,5 +35,18 @@ namespace TorleLor
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[return: MarshalAs(UnmanagedType.BStr)]
 		public extern virtual string RetrieveEmailAccounts();
+
+		[DispId(10)]
+		public extern virtual short AsyncMode
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			set;
+		}
+
+		public extern virtual event IAuthServiceEvents_LoginCompletedEventHandler LoginCompleted;
+
+		public extern virtual event IAuthServiceEvents_LogoutCompletedEventHandler LogoutCompleted;
 	}
 }

@@ -34,5 +34,17 @@ namespace TorleLor
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[return: MarshalAs(UnmanagedType.BStr)]
 		string RetrieveEmailAccounts();
+
+		/// <summary>
+		/// 0 makes Login return the result itself; 1 returns at once and raises LoginCompleted.
+		/// </summary>
+		[DispId(10)]
+		short AsyncMode
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			set;
+		}
 	}
 }

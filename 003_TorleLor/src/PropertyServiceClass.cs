@@ -46,5 +46,9 @@ namespace TorleLor
 		[DispId(17)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public extern virtual short StopPolling();
+
+		public extern virtual event IPropertyServiceEvents_OperationCompletedEventHandler OperationCompleted;
+
+		public extern virtual event IPropertyServiceEvents_PropertyPageReceivedEventHandler PropertyPageReceived;
 	}
 }

@@ -13,6 +13,8 @@ using System.Net;
 
 namespace Zentetro.SMS.Send
 {
+    using RegistryFunctions = Zentetro.RegistryFunctions.RegistryFunctions;
+
     /// <summary>
     /// Drives one send or schedule through the COM gateway objects. It renews the login serial when
     /// the gateway rejects it, shows the result dialog unless the send is a reminder, and writes
@@ -27,7 +29,7 @@ namespace Zentetro.SMS.Send
         public event SendSMSComplete SMSMessageComplete;
 
         private TorleLor.AuthServiceClass rcClient;
-        private CyriTia.SMSServiceClass rcService;
+        protected CyriTia.SMSServiceClass rcService;
         private bool _newSerial;
         private string _SMSMsg;
         private double _scheduleDate;
@@ -41,6 +43,20 @@ namespace Zentetro.SMS.Send
         /// ScheduleSMS call.
         /// </summary>
         public string _messageIDs;
+
+        /// <summary>
+        /// Creates the gateway's login and SMS components and joins each handler to its event.
+        /// </summary>
+        public SMSFunctions()
+        {
+            rcClient = new TorleLor.AuthServiceClass();
+            rcService = new CyriTia.SMSServiceClass();
+            TraceLog = new ErrorLog();
+            rcClient.LoginCompleted += new IAuthServiceEvents_LoginCompletedEventHandler(loginCompleted);
+            rcService.OperationComplete += new ISMSServiceEvents_OperationCompleteEventHandler(operationCompleted);
+            SMSSendMessage += new SMSEventHandler(sendMessage);
+            OperationComplete += new SMSCompleteHandler(smsComplete);
+        }
 
         public bool NewSerial
         {

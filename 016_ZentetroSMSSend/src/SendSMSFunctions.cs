@@ -8,6 +8,8 @@ using Zentetro.SMS.SentItems;
 
 namespace Zentetro.SMS.Send
 {
+	using RegistryFunctions = Zentetro.RegistryFunctions.RegistryFunctions;
+
 	/// <summary>
 	/// Static helpers for the send flow. They keep recipient lists as SortedLists keyed by display
 	/// name, or by the number itself when no name is known, and they turn gateway status codes into

@@ -124,7 +124,7 @@ class Gateway
 				outs.Add(new KeyValuePair<string, string>("composite", ""));
 			if (method == "GetCreditsLeft")
 				outs.Add(new KeyValuePair<string, string>("credits", "0"));
-			if (method.StartsWith("Send") || method == "EnterSchedule")
+			if (method.StartsWith("Send"))
 				outs.Add(new KeyValuePair<string, string>("messageIDs", ""));
 			return "4";
 		}
@@ -139,7 +139,6 @@ class Gateway
 			case "DeleteSchedule":
 				return Unschedule(a["messageIDs"]);
 			case "SendTextSMS":
-			case "EnterSchedule":
 			case "SendMMS":
 				return Deliver(account, method, a, outs);
 		}
@@ -172,7 +171,7 @@ class Gateway
 			outs.Add(new KeyValuePair<string, string>("messageIDs", ""));
 			return "12";
 		}
-		double when = a.ContainsKey("scheduleDate") ? double.Parse(a["scheduleDate"], inv) : 0;
+		double when = double.Parse(a["scheduleDate"], inv);
 		string kind = when != 0 ? "scheduled for " + DateTime.FromOADate(when).ToString("yyyy-MM-dd HH:mm", inv) : "sent";
 		string text = a["message"].Replace("\r", "").Replace("\n", "\\n");
 		if (method == "SendMMS")

@@ -1,0 +1,15 @@
+using System.Runtime.InteropServices;
+
+namespace TorleLor
+{
+	/// <summary>
+	/// Managed events of the IPropertyServiceEvents source interface.
+	/// </summary>
+	[ComVisible(false), TypeLibType((short)(TypeLibTypeFlags.FHidden))]
+	public interface IPropertyServiceEvents_Event
+	{
+		event IPropertyServiceEvents_OperationCompletedEventHandler OperationCompleted;
+
+		event IPropertyServiceEvents_PropertyPageReceivedEventHandler PropertyPageReceived;
+	}
+}
