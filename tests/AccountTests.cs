@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using Zentetro.AccountForms;
+using Zentetro.AccountControls;
+
+namespace Zentetro.Tests
+{
+	public class AccountTests
+	{
+		static T Find<T>(Control form, string name) where T : Control
+		{
+			return (T)form.Controls.Find(name, true)[0];
+		}
+
+		static List<string> Click(Control form, string button)
+		{
+			return StandIns.Run(Find<Button>(form, button).PerformClick, dialogs => true);
+		}
+
+		[Fact]
+		public void WizardRefusesABadUserNameThenCreatesTheDefaultAccount()
+		{
+			StandIns.EnsureGateway();
+			using (NewAccount wizard = new NewAccount())
+			{
+				wizard.Show();
+				Find<TextBox>(wizard, "uidTBox").Text = "not an address";
+				Find<TextBox>(wizard, "pwdTBox").Text = "demo";
+				List<string> refused = Click(wizard, "nextButton");
+				Assert.StartsWith("Invalid Account Details!: The username is invalid, please use a valid email address", refused.Single());
+				Assert.True(Find<accountControls>(wizard, "accountControls1").Visible);
+
+				Find<TextBox>(wizard, "uidTBox").Text = "demo@zentetro.com";
+				Assert.Empty(Click(wizard, "nextButton"));
+				Assert.True(Find<returnEmail>(wizard, "returnEmail1").Visible);
+				Assert.Equal("demo@zentetro.com", Find<TextBox>(wizard, "emailTBox").Text);
+				Find<TextBox>(wizard, "myPhoneNoTxt").Text = "0400000001";
+				Assert.Empty(Click(wizard, "nextButton"));
+				Assert.True(Find<testContol>(wizard, "testContol1").Visible);
+
+				Click(wizard, "testButton");
+				Assert.Equal("\tTest Successful !", Find<GroupBox>(wizard, "groupBox1").Text);
+				Assert.Empty(Click(wizard, "nextButton"));
+				Assert.Equal(DialogResult.OK, wizard.DialogResult);
+			}
+			Assert.Equal("demo@zentetro.com", RegistryFunctions.RegistryFunctions.getDefaultAccount());
+			Assert.Equal("0400000001", RegistryFunctions.RegistryFunctions.getReplyNumber());
+		}
+
+		[Fact]
+		public void ManagerListsAccountsAndRemovesOne()
+		{
+			StandIns.DemoAccount();
+			RegistryFunctions.RegistryFunctions.createNewProfile("bob@example.com", "pw", "bob@example.com", "0411111111");
+			using (AccManForm manager = new AccManForm())
+			{
+				manager.Show();
+				DataGrid grid = Find<DataGrid>(manager, "accountGrid");
+				DataTable accounts = (DataTable)grid.DataSource;
+				DataRow demo = accounts.Select("[Account Name] = 'demo@zentetro.com'").Single();
+				Assert.Equal("Default", demo["Options"]);
+				Assert.Equal("Zentetro EmailSMS", demo["Provider"]);
+				string first = (string)grid[grid.CurrentRowIndex, 0];
+				Click(manager, "removeButton");
+				Assert.DoesNotContain(first, RegistryFunctions.RegistryFunctions.AccountList());
+				Assert.Empty(accounts.Select("[Account Name] = '" + first + "'"));
+				Assert.Equal(RegistryFunctions.RegistryFunctions.AccountList().Length, accounts.Rows.Count);
+			}
+		}
+	}
+}
