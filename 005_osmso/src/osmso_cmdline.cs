@@ -173,7 +173,7 @@ namespace osmso
 				                    of.ShowDialog();
 				                    break;
 				                    }
-				                case "fullOptions":
+				                case "fulloptions":
 				                	{
 				                		optionsForm of = new optionsForm();
 				                		of.ShowDialog();
