@@ -50,10 +50,10 @@ namespace Zentetro.Tests
 
 		/// <summary>
 		/// Runs the action on this thread with a Windows Forms message loop, until done(dialogs) or
-		/// 20 seconds; every modal dialog that opens meanwhile is closed with OK, and its caption and
-		/// texts are collected in dialogs.
+		/// 20 seconds; every modal dialog that opens meanwhile is given to answer (when set), then
+		/// closed with OK, and its caption and texts are collected in dialogs.
 		/// </summary>
-		public static List<string> Run(Action action, Func<List<string>, bool> done)
+		public static List<string> Run(Action action, Func<List<string>, bool> done, Action<Form> answer = null)
 		{
 			List<string> dialogs = new List<string>();
 			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
@@ -65,6 +65,8 @@ namespace Zentetro.Tests
 					{
 						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 						dialogs.Add(form.Text + ": " + (text != null ? text.GetValue(form) : Texts(form)));
+						if (answer != null)
+							answer(form);
 						form.DialogResult = DialogResult.OK;
 					}
 				};

@@ -124,6 +124,8 @@ class Gateway
 				outs.Add(new KeyValuePair<string, string>("composite", ""));
 			if (method == "GetCreditsLeft")
 				outs.Add(new KeyValuePair<string, string>("credits", "0"));
+			if (method == "AddList")
+				outs.Add(new KeyValuePair<string, string>("listID", "0"));
 			if (method.StartsWith("Send"))
 				outs.Add(new KeyValuePair<string, string>("messageIDs", ""));
 			return "4";
@@ -135,6 +137,20 @@ class Gateway
 				return "0";
 			case "GetListNames":
 				outs.Add(new KeyValuePair<string, string>("composite", string.Join(";", account.Groups.Select(g => g.Key + ";" + g.Value.Key + ";" + g.Value.Value.Length))));
+				return "0";
+			case "AddList":
+				string[] members = a["members"].Split(',', ';').Select(m => m.Trim()).Where(ValidNumber).ToArray();
+				if (members.Length == 0)
+				{
+					outs.Add(new KeyValuePair<string, string>("listID", "0"));
+					return "8";
+				}
+				int listID = account.Groups.Count == 0 ? 1 : account.Groups.Keys.Max() + 1;
+				account.Groups[listID] = new KeyValuePair<string, string[]>(a["listName"], members);
+				outs.Add(new KeyValuePair<string, string>("listID", listID.ToString(inv)));
+				return "0";
+			case "DeleteList":
+				account.Groups.Remove(int.Parse(a["listID"], inv));
 				return "0";
 			case "DeleteSchedule":
 				return Unschedule(a["messageIDs"]);
