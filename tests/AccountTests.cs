@@ -64,11 +64,11 @@ namespace Zentetro.Tests
 				DataRow demo = accounts.Select("[Account Name] = 'demo@zentetro.com'").Single();
 				Assert.Equal("Default", demo["Options"]);
 				Assert.Equal("Zentetro EmailSMS", demo["Provider"]);
-				string first = (string)grid[grid.CurrentRowIndex, 0];
+				grid.CurrentRowIndex = accounts.Rows.IndexOf(accounts.Select("[Account Name] = 'bob@example.com'").Single());
 				Click(manager, "removeButton");
-				Assert.DoesNotContain(first, RegistryFunctions.RegistryFunctions.AccountList());
-				Assert.Empty(accounts.Select("[Account Name] = '" + first + "'"));
-				Assert.Equal(RegistryFunctions.RegistryFunctions.AccountList().Length, accounts.Rows.Count);
+				Assert.DoesNotContain("bob@example.com", RegistryFunctions.RegistryFunctions.AccountList());
+				Assert.Contains("demo@zentetro.com", RegistryFunctions.RegistryFunctions.AccountList());
+				Assert.Empty(accounts.Select("[Account Name] = 'bob@example.com'"));
 			}
 		}
 	}

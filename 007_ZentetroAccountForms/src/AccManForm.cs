@@ -376,6 +376,9 @@ namespace Zentetro.AccountForms
 			string tmpDefAcc="";
             try
 			{
+			  // Unbound while the rows are rebuilt: Mono's DataGrid loses its current row, and
+			  // stops showing rows, when rows are added to a table it displays.
+			  this.accountGrid.SetDataBinding(null, "");
 			  // Clear first, so each refresh rebuilds the rows instead of appending to them.
 			  dTable.Clear();
 			  tmpList=RegistryFunctions.RegistryFunctions.AccountList();			
@@ -393,6 +396,7 @@ namespace Zentetro.AccountForms
 					  tmpRow["Options"] = "";
 				  dTable.Rows.Add(tmpRow);
 			  }
+			  this.accountGrid.SetDataBinding(dTable, "");
 			}
 			catch(Exception ex)
 			{
