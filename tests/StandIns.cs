@@ -14,7 +14,10 @@ using Zentetro.RegistryFunctions;
 
 namespace Zentetro.Tests
 {
-	/// <summary>Starts the gateway stand-in once for the test run, unless one is listening already.</summary>
+	/// <summary>
+	/// Starts the gateway stand-in once for the test run, on a port of its own (8643) so that a
+	/// user's gateway is not disturbed, unless one is listening there already.
+	/// </summary>
 	static class StandIns
 	{
 		static readonly string gatewayDir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/gateway"));
@@ -29,7 +32,7 @@ namespace Zentetro.Tests
 		{
 			if (gateway != null || Listening())
 				return;
-			gateway = Process.Start(new ProcessStartInfo("mono", "\"" + gatewayDir + "/bin/Debug/net48/Gateway.exe\" 8642") { UseShellExecute = false });
+			gateway = Process.Start(new ProcessStartInfo("mono", "\"" + gatewayDir + "/bin/Debug/net48/Gateway.exe\" 8643") { UseShellExecute = false });
 			AppDomain.CurrentDomain.DomainUnload += delegate { gateway.Kill(); };
 			for (int i = 0; i < 100 && !Listening(); i++)
 				Thread.Sleep(100);
@@ -39,7 +42,7 @@ namespace Zentetro.Tests
 		{
 			try
 			{
-				using (new TcpClient("127.0.0.1", 8642))
+				using (new TcpClient("127.0.0.1", 8643))
 					return true;
 			}
 			catch (SocketException)
