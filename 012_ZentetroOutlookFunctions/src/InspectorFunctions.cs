@@ -529,8 +529,8 @@ namespace Zentetro.OutlookFunctions
 			{
 				Recipients = null;
 				MessageObject = null; 
-				sentItem = null; 
 				sentItem.Delete();
+				sentItem = null; 
 			}
 		
 		}

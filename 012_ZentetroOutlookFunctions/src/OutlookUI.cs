@@ -833,6 +833,10 @@ namespace Zentetro.OutlookFunctions
                 // set.
                 if (obj == null)
                     return;
+                // Only a COM object's wrapper can be released; a managed object, such as a
+                // stand-in's on a host without COM, has nothing to release.
+                if (!Marshal.IsComObject(obj))
+                    return;
 
                 // ReleaseComObject returns the runtime wrapper's remaining reference count. The
                 // loop keeps releasing until that count reaches zero, so Outlook can free the

@@ -123,6 +123,8 @@ namespace TestAddin
             // Precondition: applicationObject is non-null, since ReleaseComObject throws
             // ArgumentNullException on null. After this, the object must not be used through this
             // reference.
+            Zentetro.OutlookFunctions.OutlookUI.DeleteDalvedor_MainMenu(applicationObject);
+            Zentetro.OutlookFunctions.InspectorFunctions.RemoveInspectorButtons();
             System.Runtime.InteropServices.Marshal.ReleaseComObject(applicationObject);
         }
         
