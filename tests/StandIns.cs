@@ -21,18 +21,20 @@ namespace Zentetro.Tests
 	static class StandIns
 	{
 		static readonly string gatewayDir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/gateway"));
+		static readonly string outbox = Path.Combine(Path.GetTempPath(), "zentetro-tests-outbox.txt");
 		static Process gateway;
 
 		public static string Outbox
 		{
-			get { EnsureGateway(); return File.Exists(gatewayDir + "/outbox.txt") ? File.ReadAllText(gatewayDir + "/outbox.txt") : ""; }
+			get { EnsureGateway(); return File.Exists(outbox) ? File.ReadAllText(outbox) : ""; }
 		}
 
 		public static void EnsureGateway()
 		{
 			if (gateway != null || Listening())
 				return;
-			gateway = Process.Start(new ProcessStartInfo("mono", "\"" + gatewayDir + "/bin/Debug/net48/Gateway.exe\" 8643") { UseShellExecute = false });
+			File.Delete(outbox);
+			gateway = Process.Start(new ProcessStartInfo("mono", "\"" + gatewayDir + "/bin/Debug/net48/Gateway.exe\" 8643 \"" + outbox + "\"") { UseShellExecute = false });
 			AppDomain.CurrentDomain.DomainUnload += delegate { gateway.Kill(); };
 			for (int i = 0; i < 100 && !Listening(); i++)
 				Thread.Sleep(100);

@@ -2,8 +2,8 @@
 // does the gateway's work with its own state. It serves the web methods of the project's proxies
 // (ISOAPServerservice, IAuthenticationservice) and those the COM stand-ins in stubs/ call.
 // Accounts come from a plain file (user, password, credits); every message it delivers or
-// schedules is written as one line to the outbox file. Settings: Gateway.exe.config, the port
-// also from the first argument.
+// schedules is written as one line to the outbox file. Settings: Gateway.exe.config; the port
+// and the outbox file may also be given as arguments.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -34,7 +34,10 @@ class Gateway
 	{
 		string here = AppDomain.CurrentDomain.BaseDirectory;
 		string port = args.Length > 0 ? args[0] : ConfigurationManager.AppSettings["port"];
-		outbox = Path.Combine(here, ConfigurationManager.AppSettings["outbox"]);
+		outbox = Path.Combine(here, args.Length > 1 ? args[1] : ConfigurationManager.AppSettings["outbox"]);
+		// Message IDs go on from the outbox's, so that IDs stay unique across runs.
+		if (File.Exists(outbox))
+			nextId = File.ReadAllLines(outbox).Select(l => int.Parse(l.Split('\t')[4], inv) + 1).DefaultIfEmpty(nextId).Max();
 		foreach (string line in File.ReadAllLines(Path.Combine(here, ConfigurationManager.AppSettings["accounts"])))
 		{
 			string[] f = line.Split('\t');

@@ -4,7 +4,7 @@
 // one command a line (fields separated by ';'):
 //   contact NAME;EMAIL;MOBILE         add a contact (MOBILE may be empty)
 //   list NAME;MEMBER,MEMBER           add a distribution list of contacts
-//   compose TO;SUBJECT;BODY           open a compose window
+//   compose TO;SUBJECT;BODY           open a compose window (recipients in TO separated by ',')
 //   click CAPTION                     click a button of the compose window or the EmailSMS menu
 //   appointment SUBJECT;yyyy-MM-dd HH:mm;MINUTES   add an appointment with a reminder
 //   task SUBJECT;yyyy-MM-dd HH:mm                  add a task with a reminder at that time
