@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static Zentetro.Tests.StandIns;
 using Zentetro.AccountForms;
 using Zentetro.AccountControls;
 
@@ -11,16 +12,6 @@ namespace Zentetro.Tests
 {
 	public class AccountTests
 	{
-		static T Find<T>(Control form, string name) where T : Control
-		{
-			return (T)form.Controls.Find(name, true)[0];
-		}
-
-		static List<string> Click(Control form, string button)
-		{
-			return StandIns.Run(Find<Button>(form, button).PerformClick, dialogs => true);
-		}
-
 		[Fact]
 		public void WizardRefusesABadUserNameThenCreatesTheDefaultAccount()
 		{

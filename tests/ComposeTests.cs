@@ -4,17 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static Zentetro.Tests.StandIns;
 using Zentetro.SMS.MessageForm;
 
 namespace Zentetro.Tests
 {
 	public class ComposeTests
 	{
-		static T Find<T>(Control form, string name) where T : Control
-		{
-			return (T)form.Controls.Find(name, true)[0];
-		}
-
 		/// <summary>Clicks a button of the form; dialogs get answer, then OK, until the status dialog has shown.</summary>
 		static List<string> Click(Control form, string button, Action<Form> answer = null)
 		{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static Zentetro.Tests.StandIns;
 using Zentetro.OptionsScreen;
 using Zentetro.SMS.InterfaceFunctions;
 using Registry = Zentetro.RegistryFunctions.RegistryFunctions;
@@ -11,16 +12,6 @@ namespace Zentetro.Tests
 {
 	public class OptionsTests
 	{
-		static T Find<T>(Control form, string name) where T : Control
-		{
-			return (T)form.Controls.Find(name, true)[0];
-		}
-
-		static List<string> Click(Control form, string button)
-		{
-			return StandIns.Run(Find<Button>(form, button).PerformClick, dialogs => true);
-		}
-
 		[Fact]
 		public void OkSavesOptionsAndRefusesABadReplyNumber()
 		{

@@ -83,6 +83,17 @@ namespace Zentetro.Tests
 			return dialogs;
 		}
 
+		public static T Find<T>(Control form, string name) where T : Control
+		{
+			return (T)form.Controls.Find(name, true)[0];
+		}
+
+		/// <summary>Clicks a button of the form, closing with OK each dialog it opens; returns them.</summary>
+		public static List<string> Click(Control form, string button)
+		{
+			return Run(Find<Button>(form, button).PerformClick, dialogs => true);
+		}
+
 		static string Texts(Control control)
 		{
 			return control.Text + " " + string.Join(" ", control.Controls.Cast<Control>().Select(Texts));
