@@ -65,6 +65,9 @@ namespace Zentetro.Tests
 			Assert.Equal(new[] { "Send SMS...", "Options...", "EmailSMS Accounts...", "Sent Items...", "Help" }, menu.Controls.Cast<CommandBarControl>().Select(c => c.Caption));
 			List<string> opened = StandIns.Run(((CommandBarButton)menu.Controls["Sent Items..."]).Execute, dialogs => true);
 			Assert.Single(opened);
+			Assert.Equal("Extra...", Zentetro.OutlookFunctions.OutlookUI.CreateButton(menu, "Extra...").Caption);
+			Zentetro.OutlookFunctions.OutlookUI.CreateButton(menu, "First...", 1);
+			Assert.Equal("First...", menu.Controls[1].Caption);
 		}
 
 		[Fact]

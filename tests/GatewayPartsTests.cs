@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using Microsoft.Win32;
 using Xunit;
 using Zentetro.RegistryFunctions;
 using Zentetro.SMS.InterfaceFunctions;
@@ -19,6 +20,18 @@ namespace Zentetro.Tests
 			Assert.Equal("ann@example.com", values["uid"]);
 			Assert.Equal("secret", values["pwd"]);
 			Assert.Equal("ann@mail.com", values["returnAddress"]);
+			Assert.NotEqual("secret", Registry.CurrentUser.OpenSubKey("software\\zentetro\\ann@example.com").GetValue("password"));
+		}
+
+		[Fact]
+		public void FirstEntryMakesTheKeyAndTheDefaultAccount()
+		{
+			Registry.CurrentUser.DeleteSubKeyTree("software\\zentetro", false);
+			Assert.False(RegistryFunctions.RegistryFunctions.checkAccountKey());
+			RegistryFunctions.RegistryFunctions.createRegistryEntry("first@example.com", "pw", "first@mail.com", "0400000009");
+			Assert.True(RegistryFunctions.RegistryFunctions.checkAccountKey());
+			Assert.Equal("first@example.com", RegistryFunctions.RegistryFunctions.getDefaultAccount());
+			Assert.Equal("pw", RegistryFunctions.RegistryFunctions.getPassword());
 		}
 
 		[Fact]
@@ -104,6 +117,9 @@ namespace Zentetro.Tests
 		[Fact]
 		public void OptimiseUsesTheShippedDictionary()
 		{
+			DataSet saved = OptimiseFunctions.GetOptimiseDefs();
+			saved.AcceptChanges();
+			OptimiseFunctions.SetOptimiseDefs(saved);
 			string optimised = OptimiseFunctions.OptimiseMessage("See you Tomorrow, thanks");
 			Assert.Equal("See you 2moro, thx", optimised);
 			Assert.Equal("See you tomorrow, thanks", OptimiseFunctions.DeoptimiseMessage(optimised));

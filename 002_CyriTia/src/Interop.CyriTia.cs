@@ -37,6 +37,10 @@ namespace CyriTia {
 
     public void remove_MessageReceived(ISMSServiceEvents_MessageReceivedEventHandler h) {
       lock(this) {
+        // The helper list is null before the first subscription and after the last one is removed.
+        if (m_aEventSinkHelpers == null) {
+          return;
+        }
         int count = m_aEventSinkHelpers.Count;
         int index = 0;
         if (0 < count) {
@@ -79,6 +83,10 @@ namespace CyriTia {
 
     public void remove_OperationComplete(ISMSServiceEvents_OperationCompleteEventHandler h) {
       lock(this) {
+        // The helper list is null before the first subscription and after the last one is removed.
+        if (m_aEventSinkHelpers == null) {
+          return;
+        }
         int count = m_aEventSinkHelpers.Count;
         int index = 0;
         if (0 < count) {

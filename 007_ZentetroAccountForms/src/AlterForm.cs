@@ -412,7 +412,7 @@ namespace Zentetro.AccountForms
 				// Each account lives under HKCU\software\zentetro\<user name>. OpenSubKey returns
 				// null for a missing key, so GetValue then throws and the error is rewrapped.
 				oSubKey = Registry.CurrentUser.OpenSubKey((@"software\zentetro\" + uid));
-				return oSubKey.GetValue("password").ToString();
+				return RegistryFunctions.RegistryFunctions.unprotectPassword(oSubKey.GetValue("password").ToString());
 			}
 			catch(Exception ex)
 			{

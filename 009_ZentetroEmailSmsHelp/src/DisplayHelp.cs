@@ -70,9 +70,9 @@ namespace Zentetro.EmailSmsHelp
 		{
 			Help.ShowHelp(parent, HelpLocation()+"\\EmailSMSV2help.chm"); 
 
-			currentWindow();
+			currentWindow(parent.Handle.ToInt32());
 		}
-		private static void currentWindow()
+		private static void currentWindow(int ownWindow)
 		{
 			// wait until the foreground window no longer has a title
 			int hwnd=0;
@@ -84,10 +84,13 @@ namespace Zentetro.EmailSmsHelp
 				// was in front when help opened.
 				GetWindowText(hwnd,windowTitle,256); 
 				// Polls every 500 ms on the calling thread and returns only once the title reads
-				// empty, which blocks the caller until then.
+				// empty, which blocks the caller until then. Help opens asynchronously, so while the
+				// caller's own window is still in front the foreground window is read again.
 				for (;;)
 				{
 					Thread.Sleep(500);
+					if (hwnd == ownWindow)
+						hwnd = GetForegroundWindow();
 					windowTitle.Remove(0,windowTitle.Length);
 					GetWindowText(hwnd,windowTitle,256); 
 					if (windowTitle.Length==0) 

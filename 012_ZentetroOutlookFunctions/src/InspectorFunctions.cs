@@ -706,6 +706,7 @@ namespace Zentetro.OutlookFunctions
 			{
 				TraceHandling.AppendText("Zentetro.OutlookFunctions.Actions.GetRecipientMobile");
 				TraceHandling.ProcessException(e);
+				Result = false;
 				return Result; 
 			}
 			return Result;

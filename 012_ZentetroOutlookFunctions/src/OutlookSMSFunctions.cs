@@ -86,6 +86,7 @@ namespace Zentetro.OutlookFunctions {
 							
 						// Cancelling the preview leaves blnMessageSent false, so the caller sees
 						// the send as not done.
+						preview.Dispose();
 						preview = null;
 					} else {
 						sms.ConfirmLoginDetails();

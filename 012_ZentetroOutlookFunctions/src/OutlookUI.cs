@@ -76,7 +76,7 @@ namespace Zentetro.OutlookFunctions
                 {
                     cbp = (CommandBarPopup)currExplorer.CommandBars[commandBar]
                         .Controls.Add(MsoControlType.msoControlPopup,
-                        oMissing, oMissing, oMissing, true);
+                        oMissing, oMissing, position, true);
                     cbp.Caption = menuName;
                     cbp.Tag = menuName;
                 }
@@ -281,7 +281,7 @@ namespace Zentetro.OutlookFunctions
                     // The new control is cast to CommandBarButton, so the cast must succeed for
                     // the caption and tag to be set.
                     cbbButton = (CommandBarButton)AlterMenu.Controls.Add(
-                        MsoControlType.msoControlPopup, oMissing, oMissing, oMissing, true);
+                        MsoControlType.msoControlButton, oMissing, oMissing, oMissing, true);
                 }
                 cbbButton.Caption = buttonName;
                 cbbButton.OnAction = "!<TestAddIn.Connect>";
@@ -309,7 +309,7 @@ namespace Zentetro.OutlookFunctions
                 catch
                 {
                     cbbButton = (CommandBarButton)AlterMenu.Controls.Add(
-                        MsoControlType.msoControlPopup, oMissing, oMissing, position, true);
+                        MsoControlType.msoControlButton, oMissing, oMissing, position, true);
 
                 }
                 cbbButton.Caption = buttonName;

@@ -15,19 +15,19 @@ namespace Zentetro.RegistryFunctions
 		{
 			switch( AlgorithmID )
 			{
-				case EncryptionAlgorithm.Des:
-					DES des = new DESCryptoServiceProvider();
-					des.Mode = CipherMode.CBC;
-					// The key must be 8 bytes; any other length throws CryptographicException.
-					des.Key = bytesKey;
+				case EncryptionAlgorithm.Rijndael:
+					Aes aes = Aes.Create();
+					aes.Mode = CipherMode.CBC;
+					// The key must be 16, 24 or 32 bytes; any other length throws CryptographicException.
+					aes.Key = bytesKey;
 					// the IV and key must be kept for encryption
-					encKey = des.Key;
-					// DES makes a random IV when none is set, and the encryptor uses it, so this
+					encKey = aes.Key;
+					// AES makes a random IV when none is set, and the encryptor uses it, so this
 					// copy is needed to decrypt later.
-					initVec = des.IV;
-					return des.CreateEncryptor();
+					initVec = aes.IV;
+					return aes.CreateEncryptor();
                 
-				// Every algorithm except Des, including the other declared ones, ends here.
+				// Every algorithm except Rijndael (AES), including the other declared ones, ends here.
 				default:
 					throw new CryptographicException( "EncryptionFunctions.GetCryptoServiceProvider\nAlgorithm ID " + AlgorithmID + " is not supported" );
 			}

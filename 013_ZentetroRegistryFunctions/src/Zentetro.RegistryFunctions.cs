@@ -1,6 +1,8 @@
 using System;
 using Microsoft.Win32;
 using System.Collections;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 using Zentetro.RegistryFunctions.com.zentetro.xml;
 
@@ -77,7 +79,13 @@ namespace Zentetro.RegistryFunctions
 			{
 				Microsoft.Win32.RegistryKey rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("software\\zentetro");
 				if (rKey == null)
+				{
+					// createNewEntry makes the key and names userName the current user, but not the
+					// user's own key, which setUserProfile opens.
 					createNewEntry(userName);
+					rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("software\\zentetro" , true);
+					rKey.CreateSubKey(userName);
+				}
 
 				if (rKey.GetValue("current user").ToString() == "")
 				{
@@ -196,7 +204,7 @@ namespace Zentetro.RegistryFunctions
 					throw new RegistryException("Zentetro.RegistryFunctions: setUserProfile \nUnable to open Zentetro Registry Entry");
 
 				profile.SetValue("username" , uid);
-				profile.SetValue("password" , pwd);
+				profile.SetValue("password" , protectPassword(pwd));
 				profile.SetValue("email address" , eml);
 				//--
 				try
@@ -285,8 +293,8 @@ namespace Zentetro.RegistryFunctions
 				profile.SetValue("optimise" , "false");
 				//--				
 
-				profile.SetValue("UseReminders" , "true");
-				profile.SetValue("UseNewMail" , "false");
+				profile.SetValue("UseReminderNotification" , "true");
+				profile.SetValue("UseNewMailNotification" , "false");
 				profile.SetValue("Reply Number" , "");
 				profile.SetValue("notifyNumber" , "");
 				profile.SetValue("email reply" , "true");
@@ -361,7 +369,7 @@ namespace Zentetro.RegistryFunctions
 				throw new RegistryException("Zentetro.RegistryFunctions: getVariables \nUnable to find account " + accountName + " in Zentetro Registry Entry");
 
 			sl.Add("uid" , profile.GetValue("username").ToString());
-			sl.Add("pwd" , profile.GetValue("password").ToString());
+			sl.Add("pwd" , unprotectPassword(profile.GetValue("password").ToString()));
 			sl.Add("returnAddress" , profile.GetValue("email address").ToString());
 
 			return (sl);
@@ -383,7 +391,7 @@ namespace Zentetro.RegistryFunctions
 					throw new RegistryException("Zentetro.RegistryFunctions: getVariables \nUnable to find account " + accountName + " in Zentetro Registry Entry");
 
 				profile.SetValue("username" , uid);
-				profile.SetValue("password" , pwd);
+				profile.SetValue("password" , protectPassword(pwd));
 				profile.SetValue("email address" , eml);
 					
 			}
@@ -417,6 +425,35 @@ namespace Zentetro.RegistryFunctions
 			catch (Exception ex)
 			{
 				throw new RegistryException ("Zentetro.RegistryFunctions.ZentetroApplicationKey" , ex);
+			}
+		}
+
+		/// <summary>
+		/// Protects an account password with the user's data protection key, so that the registry
+		/// holds no clear text.
+		/// </summary>
+		/// <param name="pwd">The account password</param>
+		/// <returns>The protected password, as Base64 text</returns>
+		public static string protectPassword(string pwd)
+		{
+			return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(pwd) , null , DataProtectionScope.CurrentUser));
+		}
+
+		/// <summary>
+		/// Reads back a password written by protectPassword. A password that an earlier version
+		/// stored in clear text is returned as it is.
+		/// </summary>
+		/// <param name="stored">The registry value</param>
+		/// <returns>The account password</returns>
+		public static string unprotectPassword(string stored)
+		{
+			try
+			{
+				return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(stored) , null , DataProtectionScope.CurrentUser));
+			}
+			catch
+			{
+				return stored;
 			}
 		}
 
@@ -473,7 +510,7 @@ namespace Zentetro.RegistryFunctions
 			try
 			{
 				rKey = currentAccountKey();
-				return (rKey.GetValue("password").ToString());
+				return (unprotectPassword(rKey.GetValue("password").ToString()));
 			}
 			catch (Exception ex)
 			{
@@ -1211,7 +1248,8 @@ namespace Zentetro.RegistryFunctions
 			}		
 			catch
 			{
-				rKey.SetValue("editorWarning" , "1");
+				if (rKey != null)
+					rKey.SetValue("editorWarning" , "1");
 			}
 		}
 
@@ -1732,7 +1770,7 @@ namespace Zentetro.RegistryFunctions
 			try
 			{
 				rKey = currentAccountKey();
-				rKey.SetValue("password" , pwd);
+				rKey.SetValue("password" , protectPassword(pwd));
 			}
 			catch (Exception ex)
 			{
@@ -1779,8 +1817,9 @@ namespace Zentetro.RegistryFunctions
 			try
 			{
 
-				rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("software\\zentetro\\current user");
-				if (rKey == null)
+				// "current user" is a value of the zentetro key, naming the default account.
+				rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("software\\zentetro");
+				if (rKey == null || rKey.GetValue("current user") == null)
 					return (false);
 
 				return (true);

@@ -61,7 +61,11 @@ namespace Zentetro.SMS.InterfaceFunctions
 				{throw new FileNotFoundException("Unable to locate the EmailSMS optimise dictionary at location: " +
 					"\n\t"+ filePath + "\n\nPlease reinstall EmailSMS to rectify problem.");}
 				DataSet myDataSet = new DataSet();
-				myDataSet = optimiseDefs.GetChanges();
+				// Every row but the deleted ones, with its current values; a dictionary whose rows
+				// were all deleted is written as an empty table.
+				myDataSet = optimiseDefs.GetChanges(DataRowState.Added | DataRowState.Modified | DataRowState.Unchanged);
+				if (myDataSet == null)
+					myDataSet = optimiseDefs.Clone();
 				myDataSet.WriteXml(filePath, XmlWriteMode.WriteSchema);
 			}
 			catch (FileNotFoundException f)
@@ -153,8 +157,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 				DataSet myDataSet = new DataSet();
 				myDataSet = OptimiseFunctions.GetOptimiseDefs();
 				// The timestamp is taken off before expansion so dictionary entries cannot alter
-				// it, and it is appended again on return. If the timestamp is absent, LastIndexOf
-				// gives -1 and Remove throws.
+				// it, and it is appended again on return. A timestamp that is not in the text is
+				// neither removed nor appended.
+				if (msg.IndexOf(timestamp) == -1)
+					timestamp = "";
 				if (timestamp != "")
 				{
 					if (msg.IndexOf("\n" + timestamp) == -1)

@@ -190,10 +190,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 			string tempStr="";
 			try
 			{
-				// Only the last "\n" plus signature is removed. If it is not present, LastIndexOf
-				// returns -1 and Remove throws.
+				// Only the last "\n" plus the trimmed signature, as AppendSignature adds it, is
+				// removed. If it is not present, LastIndexOf returns -1 and Remove throws.
 				tempStr = RemoveLast(message,
-					"\n"+RegistryFunctions.RegistryFunctions.getSignature());
+					"\n"+RegistryFunctions.RegistryFunctions.getSignature().Trim());
 				return tempStr;
 			}
 			catch (Exception coded)
