@@ -81,6 +81,11 @@ namespace Zentetro.Tests
 				groups.SelectedItem = groups.Items.Cast<string>().Last(g => g.StartsWith("Team    [2 entries]"));
 				List<string> dialogs = Click(form, "sendButton");
 				Assert.Contains("Recipients: 2", dialogs[0]);
+
+				Find<TabControl>(form, "tabContacts").SelectedTab = Find<TabPage>(form, "tabMessaging");
+				Find<TextBox>(form, "recipientTBox").Text = "0412345678";
+				Find<RichTextBox>(form, "messageTBox").Text = "compose after broadcast";
+				Assert.Contains("Recipients: 1", Click(form, "sendButton")[0]);
 			}
 			Assert.Contains("\t0411000001\tzentetro\t", StandIns.Outbox);
 			Assert.Contains("\t0411000002\tzentetro\t", StandIns.Outbox);

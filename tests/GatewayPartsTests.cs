@@ -64,6 +64,12 @@ namespace Zentetro.Tests
 			Assert.Equal("demo@zentetro.com", row["Account"]);
 			SentItemFunctions.ClearLog();
 			Assert.Equal(0, SentItemFunctions.LoadXmlFile(SentItemFunctions.CreateTable()).Rows.Count);
+			using (SentItemsForm usage = new SentItemsForm())
+			{
+				usage.Show();
+				StandIns.Click(usage, "exitButton");
+				Assert.False(usage.Visible);
+			}
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -62,12 +63,31 @@ namespace Zentetro.Tests
 			using (RulesForm rules = new RulesForm("optimise", false, false))
 			{
 				rules.Show();
+				DataGrid grid = Find<DataGrid>(rules, "optimiseDataGrid");
+				grid.CurrentRowIndex = ((DataView)grid.DataSource).Find("great");
+				Find<TextBox>(rules, "withTextBox").Text = "gr8!";
+				Click(rules, "deleteButton");
+				Click(rules, "replaceButton");
 				Find<TextBox>(rules, "replaceTextBox").Text = "birthday";
 				Find<TextBox>(rules, "withTextBox").Text = "bday";
 				Click(rules, "addButton");
 				Click(rules, "OKButton");
 			}
 			Assert.Equal("happy bday 2moro", OptimiseFunctions.OptimiseMessage("happy birthday tomorrow"));
+		}
+
+		[Fact]
+		public void RulesOkWarnsWhenNoReminderRuleIsSet()
+		{
+			StandIns.DemoAccount();
+			Registry.SetUseReminderImportance(false);
+			using (RulesForm rules = new RulesForm("reminder", true, false))
+			{
+				rules.Show();
+				Assert.Equal("Invalid Arguments: At least one reminder notification must be set", Click(rules, "OKButton").Single());
+				Assert.NotEqual(DialogResult.OK, rules.DialogResult);
+			}
+			StandIns.DemoAccount();
 		}
 	}
 }

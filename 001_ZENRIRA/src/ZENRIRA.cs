@@ -121,6 +121,8 @@ namespace ZENRIRA
 		{
 			lock (this)
 			{
+				if (m_aEventSinkHelpers == null)
+					return;
 				int	count	= m_aEventSinkHelpers.Count;
 				for (int index	= 0; index < count ; index++)
 				{
@@ -159,6 +161,8 @@ namespace ZENRIRA
 		{
 			lock (this)
 			{
+				if (m_aEventSinkHelpers == null)
+					return;
 				int	count	= m_aEventSinkHelpers.Count;
 				for (int index	= 0; index < count ; index++)
 				{
@@ -197,6 +201,8 @@ namespace ZENRIRA
 		{
 			lock (this)
 			{
+				if (m_aEventSinkHelpers == null)
+					return;
 				int	count	= m_aEventSinkHelpers.Count;
 				for (int index	= 0; index < count ; index++)
 				{
@@ -235,6 +241,8 @@ namespace ZENRIRA
 		{
 			lock (this)
 			{
+				if (m_aEventSinkHelpers == null)
+					return;
 				int	count	= m_aEventSinkHelpers.Count;
 				for (int index	= 0; index < count ; index++)
 				{
@@ -273,6 +281,8 @@ namespace ZENRIRA
 		{
 			lock (this)
 			{
+				if (m_aEventSinkHelpers == null)
+					return;
 				int	count	= m_aEventSinkHelpers.Count;
 				for (int index	= 0; index < count ; index++)
 				{
@@ -311,6 +321,8 @@ namespace ZENRIRA
 		{
 			lock (this)
 			{
+				if (m_aEventSinkHelpers == null)
+					return;
 				int	count	= m_aEventSinkHelpers.Count;
 				for (int index	= 0; index < count ; index++)
 				{
@@ -349,6 +361,8 @@ namespace ZENRIRA
 		{
 			lock (this)
 			{
+				if (m_aEventSinkHelpers == null)
+					return;
 				int	count	= m_aEventSinkHelpers.Count;
 				for (int index	= 0; index < count ; index++)
 				{
@@ -387,6 +401,8 @@ namespace ZENRIRA
 		{
 			lock (this)
 			{
+				if (m_aEventSinkHelpers == null)
+					return;
 				int	count	= m_aEventSinkHelpers.Count;
 				for (int index	= 0; index < count ; index++)
 				{
@@ -425,6 +441,8 @@ namespace ZENRIRA
 		{
 			lock (this)
 			{
+				if (m_aEventSinkHelpers == null)
+					return;
 				int	count	= m_aEventSinkHelpers.Count;
 				for (int index	= 0; index < count ; index++)
 				{

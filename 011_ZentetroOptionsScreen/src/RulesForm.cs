@@ -713,6 +713,10 @@ namespace Zentetro.OptionsScreen
 
 					CloseNewMail();
 				}
+				catch (System.ArgumentException)
+				{
+					throw;
+				}
 				catch
 				{
 				}
@@ -721,12 +725,17 @@ namespace Zentetro.OptionsScreen
 				{
 					OptimiseFunctions.SetOptimiseDefs(definitionDS);
 				}
+				catch (System.IO.FileNotFoundException)
+				{
+					throw;
+				}
 				catch
 				{
 				}
 
-				// Failures while saving are absorbed by the inner catches, so the dialog closes
-				// with OK even when validation or saving throws.
+				// A failed validation and a missing dictionary reach the catches below; other
+				// failures while saving are absorbed by the inner catches, so the dialog closes
+				// with OK.
 				this.DialogResult = DialogResult.OK;
 			}
 			catch (System.IO.FileNotFoundException eX)
@@ -779,8 +788,16 @@ namespace Zentetro.OptionsScreen
 			}
 			catch(Exception eX)
 			{
-				TraceLog.WriteLine("Zentetro.OptionsForm.SMSRulesForm.AddButton_Click");
-				TraceLog.ProcessExceptions(eX);
+				if(this.TraceLog == null)
+				{
+					System.Diagnostics.Trace.WriteLine("Zentetro.OptionsForm.SMSRulesForm.AddButton_Click");
+					Zentetro.ErrorHandling.TraceHandling.ProcessException(eX);
+				}
+				else
+				{
+					TraceLog.WriteLine("Zentetro.OptionsForm.SMSRulesForm.AddButton_Click");
+					TraceLog.ProcessExceptions(eX);
+				}
 			}
 		}
 
@@ -936,8 +953,16 @@ namespace Zentetro.OptionsScreen
 			}
 			catch(Exception eX)
 			{
-				TraceLog.WriteLine("Zentetro.OptionsForm.SMSRulesForm.ReplaceButton_Click");
-				TraceLog.ProcessExceptions(eX);
+				if(this.TraceLog == null)
+				{
+					System.Diagnostics.Trace.WriteLine("Zentetro.OptionsForm.SMSRulesForm.ReplaceButton_Click");
+					Zentetro.ErrorHandling.TraceHandling.ProcessException(eX);
+				}
+				else
+				{
+					TraceLog.WriteLine("Zentetro.OptionsForm.SMSRulesForm.ReplaceButton_Click");
+					TraceLog.ProcessExceptions(eX);
+				}
 			}
 		}
 
@@ -958,8 +983,16 @@ namespace Zentetro.OptionsScreen
 			}
 			catch(Exception eX)
 			{
-				TraceLog.WriteLine("Zentetro.OptionsForm.SMSRulesForm.optimiseDataGrid_Click");
-				TraceLog.ProcessExceptions(eX);
+				if(this.TraceLog == null)
+				{
+					System.Diagnostics.Trace.WriteLine("Zentetro.OptionsForm.SMSRulesForm.optimiseDataGrid_Click");
+					Zentetro.ErrorHandling.TraceHandling.ProcessException(eX);
+				}
+				else
+				{
+					TraceLog.WriteLine("Zentetro.OptionsForm.SMSRulesForm.optimiseDataGrid_Click");
+					TraceLog.ProcessExceptions(eX);
+				}
 			}
 		}
 
@@ -981,8 +1014,16 @@ namespace Zentetro.OptionsScreen
 			}
 			catch(Exception eX)
 			{
-				TraceLog.WriteLine("Zentetro.OptionsForm.SMSRulesForm.deleteButton_Click");
-				TraceLog.ProcessExceptions(eX);
+				if(this.TraceLog == null)
+				{
+					System.Diagnostics.Trace.WriteLine("Zentetro.OptionsForm.SMSRulesForm.deleteButton_Click");
+					Zentetro.ErrorHandling.TraceHandling.ProcessException(eX);
+				}
+				else
+				{
+					TraceLog.WriteLine("Zentetro.OptionsForm.SMSRulesForm.deleteButton_Click");
+					TraceLog.ProcessExceptions(eX);
+				}
 			}
 		}
 

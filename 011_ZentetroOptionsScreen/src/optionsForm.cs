@@ -105,6 +105,7 @@ namespace Zentetro.OptionsScreen
 					RegistryFunctions.RegistryFunctions.createZentetroKey();
 				if(RegistryFunctions.RegistryFunctions.AccountList().Length < 1)
 				{
+					NotificationGBox.Enabled = false;
 					replyHandleGroup.Enabled = false;
 					messageOptionsGroup.Enabled = false;
 					AdvanceOpButton.Enabled = false;

@@ -109,6 +109,8 @@ private System.Windows.Forms.Button optimiseButton;
 		{
 			try
 			{				
+				TraceLog = new ErrorLog();
+
 				//Instantiate SMSFunctions Class
 				sendsms = new SMSFunctions();
 				sendMMS = new MMSFunctions();
@@ -124,8 +126,6 @@ private System.Windows.Forms.Button optimiseButton;
 				
 				//subscribe to the text change event
 				messageTBox.TextChanged +=new EventHandler(SMSTextChanged);
-
-				TraceLog = new ErrorLog();
 			}
 			catch (SMSExceptions sExc)
 			{
@@ -779,6 +779,8 @@ private System.Windows.Forms.Button optimiseButton;
 
 							sendsms.SMSMessage = SMSMessage;
 							sendsms.RecipientList = recipientList;
+							// A broadcast sent earlier set a group size; this send has none.
+							sendsms.GroupContains = 0;
 							// An unchecked box sends 0; otherwise the chosen time goes as an OLE
 							// Automation date value.
 							sendsms.ScheduleDate = scheduleCheckBox.Checked? this._scheduleDate.ToOADate():00;
@@ -817,6 +819,7 @@ private System.Windows.Forms.Button optimiseButton;
 
 							sendMMS.MMSMessage = SMSMessage;
 							sendMMS.RecipientList = recipientList;
+							sendMMS.GroupContains = 0;
 							sendMMS.ScheduleDate = scheduleCheckBox.Checked? this._scheduleDate.ToOADate():00;
 						}
 					//LOGIN TO SERVER USER/PASS = SENDER, SECRET BY CALLING FUNCTION
@@ -944,6 +947,7 @@ private System.Windows.Forms.Button optimiseButton;
 						this.displayRecipient();
 					} //show the numbers in recipientTBox
 
+					frmContacts.Dispose();
 					frmContacts = null;
 				}
 				else
@@ -959,6 +963,7 @@ private System.Windows.Forms.Button optimiseButton;
 						this.displayRecipient();
 					} //show the numbers in recipientTBox
 
+					frmContacts.Dispose();
 					frmContacts = null;
 				}
 			}
@@ -978,6 +983,7 @@ private System.Windows.Forms.Button optimiseButton;
 			//Close and set dialog result to Cancel to signal closure.
 			TraceLog.Flush();
 			this.DialogResult = DialogResult.Cancel;
+			this.Close();
 		}
 		#endregion
 
@@ -1648,6 +1654,8 @@ private System.Windows.Forms.Button optimiseButton;
 					{
 						cboGroups.Items.Add("Please do not use semicolons in group names.");
 						cboGroups.SelectedIndex = cboGroups.Items.Count - 1;
+						// No group list was made, so the empty-groups check below keeps this warning.
+						noGroups = true;
 					}
 					else
 					{

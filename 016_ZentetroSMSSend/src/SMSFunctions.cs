@@ -429,8 +429,8 @@ namespace Zentetro.SMS.Send
         }
 
         /// <summary>
-        /// Any non-zero status maps to a message. OperationComplete fires once with "" on success,
-        /// again with "" after that, and with the mapped text otherwise.
+        /// Any non-zero status maps to a message. OperationComplete fires once: with "" on success,
+        /// and with the mapped text otherwise.
         /// </summary>
         private void operationCompleted(short status)
         {
@@ -457,8 +457,8 @@ namespace Zentetro.SMS.Send
                             _statusMsg = "General Error";
                             break;
                     }
+                    OnOperationComplete(_statusMsg);
                 }
-                OnOperationComplete(_statusMsg);
             }
             catch (Exception ex)
             {

@@ -240,6 +240,10 @@ namespace Zentetro.SMS.Send
 					case 4:
 						errorMsg = errorMsg +"Invalid login, please check your account details.";
 						break;
+					case 5:
+					case 12://_exceededAccountQuota
+						errorMsg = errorMsg +"Sending unsuccessfull, your message quota has been reached.";
+						break;
 					case 8://_invalidDestination
 						errorMsg = errorMsg +"Invalid destination provided. Please check the numbers or contacts provided and resend message.";
 						break;

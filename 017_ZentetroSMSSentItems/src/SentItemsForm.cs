@@ -237,8 +237,9 @@ namespace Zentetro.SMS.SentItems
 		{
             TraceLog.Flush();
 			// Replaces the Cancel result the button carries, so the form reports OK when closed
-			// this way.
+			// this way. Close ends the form also when it is not shown as a dialog.
 			this.DialogResult= DialogResult.OK;
+			this.Close();
 		}
 
 		private void SentItemsForm_Load(object sender, System.EventArgs e)
