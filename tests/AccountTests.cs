@@ -61,6 +61,24 @@ namespace Zentetro.Tests
 				Assert.Contains("demo@zentetro.com", RegistryFunctions.RegistryFunctions.AccountList());
 				Assert.Empty(accounts.Select("[Account Name] = 'bob@example.com'"));
 			}
+			using (AccManForm manager = new AccManForm(new Zentetro.ErrorHandling.ErrorLog()))
+			{
+				manager.Show();
+				Assert.Single(((DataTable)Find<DataGrid>(manager, "accountGrid").DataSource).Select("[Account Name] = 'demo@zentetro.com'"));
+			}
+		}
+
+		[Fact]
+		public void AgreeClickMeansAgreement()
+		{
+			int agreed = 0;
+			using (global::AccountControls.agreementControls terms = new global::AccountControls.agreementControls())
+			{
+				terms.AgreeClick += delegate { agreed++; };
+				Find<CheckBox>(terms, "agreeCBox").Checked = true;
+				Find<CheckBox>(terms, "disagreeCBox").Checked = true;
+				Assert.Equal(1, agreed);
+			}
 		}
 	}
 }

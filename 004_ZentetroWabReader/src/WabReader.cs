@@ -43,6 +43,7 @@ public class WabReader
         try
         {
             modWabReader.kWabClose(ref kw);
+            closeWabRtn = true;
         }
         catch (Exception ex)
         {

@@ -88,6 +88,7 @@ namespace Zentetro.AccountForms
 
         public AccManForm(ErrorLog oTraceLog)
         {
+            InitializeComponent();
             TraceLog = oTraceLog;
         }
 
@@ -324,6 +325,7 @@ namespace Zentetro.AccountForms
 					this.displayAccounts();
 					this.accountGrid.Update();				
 				}		
+				tmpConfig.Dispose();
 			  }
 			  catch(Exception ex)
 			  {
@@ -366,9 +368,10 @@ namespace Zentetro.AccountForms
 		private void closeButton_Click(object sender, System.EventArgs e)
 		{
             // Flush so pending log lines are written before the dialog closes. Setting
-            // DialogResult closes a modal form.
+            // DialogResult closes a modal form; Close ends it also when it is not modal.
             TraceLog.Flush();
 			this.DialogResult = DialogResult.OK;
+			this.Close();
 		}
 		private void displayAccounts()
 		{
@@ -408,7 +411,7 @@ namespace Zentetro.AccountForms
 		{
 			try
 			{
-				string tmpAccName = this.accountGrid[this.accountGrid.CurrentRowIndex,0].ToString();
+				string tmpAccName = (this.accountGrid.CurrentRowIndex < 0) ? null : this.accountGrid[this.accountGrid.CurrentRowIndex,0].ToString();
 				if (tmpAccName == null)
 					MessageBox.Show("Please select a valid account");
 				else
@@ -436,6 +439,7 @@ namespace Zentetro.AccountForms
 					this.displayAccounts();
 					this.accountGrid.Update();					
 				}
+				propForm.Dispose();
 			}
 			catch (Exception ex)
 			{

@@ -361,6 +361,8 @@ namespace Zentetro.AccountForms
 					// Restoring "Next >" makes the next click advance instead of creating the
 					// account.
 					this.nextButton.Text = "Next >";
+					this.titleLabel.Text = "EmailSMS Account Details";
+					this.descLabel.Text = "Specify the return e-mail address";
 					this.testContol1.Visible = !this.testContol1.Visible;
 					// activate the middle control.
 					returnEmail1.Visible = !returnEmail1.Visible;

@@ -102,9 +102,10 @@ namespace AccountControls {
 		private void agreeCBox_CheckedChanged(object sender, System.EventArgs e) {
 			try {
 				disagreeCBox.Checked = !agreeCBox.Checked;
-				// Raised on every change of the agree box, including when it is cleared. The event
-				// carries no state, and any exception from a subscriber is swallowed here.
-				OnAgreeClick();
+				// Raised only when the agree box becomes checked, so the event means agreement. Any
+				// exception from a subscriber is swallowed here.
+				if (agreeCBox.Checked)
+					OnAgreeClick();
 			}
 			catch {}
 		}

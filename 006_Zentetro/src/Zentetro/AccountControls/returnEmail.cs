@@ -192,7 +192,8 @@ namespace Zentetro.AccountControls {
 				length = mobileNum.Length;
 
 				// case of a valid number
-				if (length > 0 && length <= 14) {
+				// A lone "+" holds no digits, so it is not a number.
+				if (length > 0 && length <= 14 && mobileNum != "+") {
 					for (int i = 0 ; i < length ; i++) {
 						// allows the use of the plus on the leading edge of the number to indicate international dialling
 						if (!(Char.IsDigit(mobileNum, i))) {

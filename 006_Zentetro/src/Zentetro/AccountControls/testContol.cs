@@ -161,7 +161,7 @@ namespace Zentetro.AccountControls
 				// every other code is shown as a gateway failure.
 				int iRx=(int)auth.Login(uid, pwd, "3985");
  
-				// This is skipped if Login throws, so the wait cursor then stays on.
+				// If Login throws, the catch below resets the cursor instead.
 				this.Cursor = Cursors.Arrow;
 
 				switch (iRx)
@@ -225,6 +225,7 @@ namespace Zentetro.AccountControls
 			{
 				// Every failure here, including a missing image resource, is rethrown wrapped with
 				// the method name.
+				this.Cursor = Cursors.Arrow;
 				throw new Exception("TestControl.testButton_Click",ex);
 			}
 		}
