@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace ZENRIRA
+namespace MSACAL
 {
 	/// <summary>
 	/// Coclass interface: what a caller creates with new Calendar(), backed by CalendarClass.

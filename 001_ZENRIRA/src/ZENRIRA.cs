@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Collections;
 using System.Runtime.InteropServices;
 
-namespace ZENRIRA
+namespace MSACAL
 {
 	/// <summary>
 	/// DCalendarEvents_SinkHelper
@@ -95,10 +95,8 @@ namespace ZENRIRA
 
 		private void Init()
 		{
-			UCOMIConnectionPoint cpTemp = null;
-			Guid g = new Guid(0x8e27c92d, 0x1264, 0x101c, 0x8a, 0x2f, 0x04, 0x02, 0x24, 0x00, 0x9c, 0x02);
-			m_ConnectionPointContainer.FindConnectionPoint(ref g, out cpTemp);
-			m_ConnectionPoint = (UCOMIConnectionPoint)cpTemp;
+			Guid eventsInterface = typeof(DCalendarEvents).GUID;
+			m_ConnectionPointContainer.FindConnectionPoint(ref eventsInterface, out m_ConnectionPoint);
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 
@@ -497,7 +495,7 @@ namespace ZENRIRA
 		[DispId(4)]	void NewYear();
 	}
 
-	[ComImport, Guid("8E27C92B-1264-101C-8A2F-040224009C02"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ZENRIRA.DCalendarEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), DefaultMember("_Value")]
+	[ComImport, Guid("8E27C92B-1264-101C-8A2F-040224009C02"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("MSACAL.DCalendarEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), DefaultMember("_Value")]
 	public class CalendarClass	:	ICalendar, Calendar, DCalendarEvents_Event
 	{
 		[DispId(22)]
