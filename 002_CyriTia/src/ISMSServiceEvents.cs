@@ -15,7 +15,7 @@ namespace CyriTia
 	/// <summary>
 	/// Dispatch-only source interface of the SMS component; handlers are found by DispId.
 	/// </summary>
-	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EAD22ABC-A846-4B26-980E-67B28661691A"), TypeLibType((short)(TypeLibTypeFlags.FDispatchable))]
+	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EAD22ABC-A846-4B26-980E-67B28661691A"), TypeLibType(TypeLibTypeFlags.FDispatchable)]
 	public interface ISMSServiceEvents
 	{
 		[DispId(1)]
@@ -31,16 +31,16 @@ namespace CyriTia
 	/// Subscription methods of ISMSServiceEvents, in the add_/remove_ form its event provider
 	/// implements.
 	/// </summary>
-	[ComVisible(false), ComEventInterface(typeof(ISMSServiceEvents), typeof(ISMSServiceEvents_EventProvider)), TypeLibType((short)(TypeLibTypeFlags.FHidden))]
+	[ComVisible(false), ComEventInterface(typeof(ISMSServiceEvents), typeof(ISMSServiceEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden)]
 	public interface ISMSServiceEvents_Event
 	{
-		void add_MessageReceived(ISMSServiceEvents_MessageReceivedEventHandler h);
+		void add_MessageReceived(ISMSServiceEvents_MessageReceivedEventHandler handler);
 
-		void remove_MessageReceived(ISMSServiceEvents_MessageReceivedEventHandler h);
+		void remove_MessageReceived(ISMSServiceEvents_MessageReceivedEventHandler handler);
 
-		void add_OperationComplete(ISMSServiceEvents_OperationCompleteEventHandler h);
+		void add_OperationComplete(ISMSServiceEvents_OperationCompleteEventHandler handler);
 
-		void remove_OperationComplete(ISMSServiceEvents_OperationCompleteEventHandler h);
+		void remove_OperationComplete(ISMSServiceEvents_OperationCompleteEventHandler handler);
 	}
 
 	/// <summary>

@@ -8,15 +8,13 @@ namespace CyriTia {
     private System.Runtime.InteropServices.UCOMIConnectionPoint m_ConnectionPoint;
 
     private void Init() {
-      System.Runtime.InteropServices.UCOMIConnectionPoint pCP = null;
       // Interface ID of the event interface whose connection point is looked up.
-      System.Guid tmp = new System.Guid(new byte[] { 0xbc, 0x2a, 0xd2, 0xea, 70, 0xa8, 0x26, 0x4b, 0x98, 14, 0x67, 0xb2, 0x86, 0x61, 0x69, 0x1a });
-      m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pCP);
-      m_ConnectionPoint = (System.Runtime.InteropServices.UCOMIConnectionPoint) pCP;
+      System.Guid eventsInterface = typeof(ISMSServiceEvents).GUID;
+      m_ConnectionPointContainer.FindConnectionPoint(ref eventsInterface, out m_ConnectionPoint);
       m_aEventSinkHelpers = new System.Collections.ArrayList();
     }
 
-    public void add_MessageReceived(ISMSServiceEvents_MessageReceivedEventHandler h) {
+    public void add_MessageReceived(ISMSServiceEvents_MessageReceivedEventHandler handler) {
       // Add and remove share this lock so the helper list and the connection point change
       // together.
       lock(this) {
@@ -30,12 +28,12 @@ namespace CyriTia {
         // Every subscription gets its own sink and cookie; Unadvise later needs that cookie.
         m_ConnectionPoint.Advise(helper, out cookie);
         helper.m_dwCookie = cookie;
-        helper.m_MessageReceivedDelegate = h;
+        helper.m_MessageReceivedDelegate = handler;
         m_aEventSinkHelpers.Add(helper);
       }
     }
 
-    public void remove_MessageReceived(ISMSServiceEvents_MessageReceivedEventHandler h) {
+    public void remove_MessageReceived(ISMSServiceEvents_MessageReceivedEventHandler handler) {
       lock(this) {
         // The helper list is null before the first subscription and after the last one is removed.
         if (m_aEventSinkHelpers == null) {
@@ -49,7 +47,7 @@ namespace CyriTia {
             // Each subscription has its own helper, so only the first match is removed; a handler
             // added twice needs two removes. Helpers made for the other event hold null here and
             // are skipped.
-            if ((null != helper.m_MessageReceivedDelegate) && ((bool) helper.m_MessageReceivedDelegate.Equals(h))) {
+            if ((null != helper.m_MessageReceivedDelegate) && helper.m_MessageReceivedDelegate.Equals(handler)) {
               m_aEventSinkHelpers.RemoveAt(index);
               m_ConnectionPoint.Unadvise(helper.m_dwCookie);
               // count was taken before RemoveAt, so 1 means the list is now empty: the connection
@@ -67,7 +65,7 @@ namespace CyriTia {
       }
     }
 
-    public void add_OperationComplete(ISMSServiceEvents_OperationCompleteEventHandler h) {
+    public void add_OperationComplete(ISMSServiceEvents_OperationCompleteEventHandler handler) {
       lock(this) {
         if (m_ConnectionPoint == null) {
           Init();
@@ -76,12 +74,12 @@ namespace CyriTia {
         int cookie = 0;
         m_ConnectionPoint.Advise(helper, out cookie);
         helper.m_dwCookie = cookie;
-        helper.m_OperationCompleteDelegate = h;
+        helper.m_OperationCompleteDelegate = handler;
         m_aEventSinkHelpers.Add(helper);
       }
     }
 
-    public void remove_OperationComplete(ISMSServiceEvents_OperationCompleteEventHandler h) {
+    public void remove_OperationComplete(ISMSServiceEvents_OperationCompleteEventHandler handler) {
       lock(this) {
         // The helper list is null before the first subscription and after the last one is removed.
         if (m_aEventSinkHelpers == null) {
@@ -92,7 +90,7 @@ namespace CyriTia {
         if (0 < count) {
           do {
             ISMSServiceEvents_SinkHelper helper = (ISMSServiceEvents_SinkHelper) m_aEventSinkHelpers[index];
-            if ((null != helper.m_OperationCompleteDelegate) && ((bool) helper.m_OperationCompleteDelegate.Equals(h))) {
+            if ((null != helper.m_OperationCompleteDelegate) && helper.m_OperationCompleteDelegate.Equals(handler)) {
               m_aEventSinkHelpers.RemoveAt(index);
               m_ConnectionPoint.Unadvise(helper.m_dwCookie);
               if (count == 1) {
