@@ -8,7 +8,7 @@ namespace TorleLor
 	/// Coclass wrapper whose events arrive through the IAuthServiceEvents connection point; the
 	/// double null ends the source list.
 	/// </summary>
-	[ComImport, Guid("3FB07C75-D708-4E7C-B90E-B7245F2CFE0A"), TypeLibType((short)(TypeLibTypeFlags.FCanCreate)), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("TorleLor.IAuthServiceEvents\u0000\u0000")]
+	[ComImport, Guid("3FB07C75-D708-4E7C-B90E-B7245F2CFE0A"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("TorleLor.IAuthServiceEvents\u0000\u0000")]
 	public class AuthServiceClass : IAuthService, AuthService, IAuthServiceEvents_Event
 	{
 		/// <summary>

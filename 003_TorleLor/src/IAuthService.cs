@@ -8,7 +8,7 @@ namespace TorleLor
 	/// Dual interface, so calls go through the vtable or by DispId; member order and DispIds must
 	/// match the type library.
 	/// </summary>
-	[ComImport, Guid("3967251C-4728-4B64-BE86-97167E32C1D3"), TypeLibType((short)(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable))]
+	[ComImport, Guid("3967251C-4728-4B64-BE86-97167E32C1D3"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IAuthService
 	{
 		[DispId(6)]

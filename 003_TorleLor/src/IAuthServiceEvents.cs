@@ -9,7 +9,7 @@ namespace TorleLor
 	/// Dispatch-only source interface: the component finds handlers by DispId alone, so these
 	/// numbers must not change.
 	/// </summary>
-	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("4E2C53A4-D82E-4478-917E-53FC6C37C5D0"), TypeLibType((short)(TypeLibTypeFlags.FDispatchable))]
+	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("4E2C53A4-D82E-4478-917E-53FC6C37C5D0"), TypeLibType(TypeLibTypeFlags.FDispatchable)]
 	public interface IAuthServiceEvents
 	{
 		[DispId(1)]

@@ -5,7 +5,7 @@ namespace TorleLor
 	/// <summary>
 	/// Managed events of the IAuthServiceEvents source interface.
 	/// </summary>
-	[ComVisible(false), TypeLibType((short)(TypeLibTypeFlags.FHidden))]
+	[ComVisible(false), TypeLibType(TypeLibTypeFlags.FHidden)]
 	public interface IAuthServiceEvents_Event
 	{
 		event IAuthServiceEvents_LoginCompletedEventHandler LoginCompleted;

@@ -8,7 +8,7 @@ namespace TorleLor
 	/// Dual interface; the vtable slot order follows declaration order, so do not reorder or insert
 	/// members.
 	/// </summary>
-	[ComImport, Guid("E732971D-9B7C-48D4-B82D-800E93A170D0"), TypeLibType((short)(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable))]
+	[ComImport, Guid("E732971D-9B7C-48D4-B82D-800E93A170D0"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IPropertyService
 	{
 		/// <summary>

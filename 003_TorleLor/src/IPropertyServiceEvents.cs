@@ -8,7 +8,7 @@ namespace TorleLor
 	/// Event source reached only through IDispatch; the component calls these DispIds, so they must
 	/// stay fixed.
 	/// </summary>
-	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("0E2A05F2-2EE7-49A4-A012-AFBC0935B93C"), TypeLibType((short)(TypeLibTypeFlags.FDispatchable))]
+	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("0E2A05F2-2EE7-49A4-A012-AFBC0935B93C"), TypeLibType(TypeLibTypeFlags.FDispatchable)]
 	public interface IPropertyServiceEvents
 	{
 		[DispId(1)]

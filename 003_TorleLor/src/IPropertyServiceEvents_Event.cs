@@ -5,7 +5,7 @@ namespace TorleLor
 	/// <summary>
 	/// Managed events of the IPropertyServiceEvents source interface.
 	/// </summary>
-	[ComVisible(false), TypeLibType((short)(TypeLibTypeFlags.FHidden))]
+	[ComVisible(false), TypeLibType(TypeLibTypeFlags.FHidden)]
 	public interface IPropertyServiceEvents_Event
 	{
 		event IPropertyServiceEvents_OperationCompletedEventHandler OperationCompleted;

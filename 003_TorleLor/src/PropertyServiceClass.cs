@@ -8,7 +8,7 @@ namespace TorleLor
 	/// Creatable coclass. ComSourceInterfaces names the event interface, and the double null ends
 	/// that list.
 	/// </summary>
-	[ComImport, TypeLibType((short)(TypeLibTypeFlags.FCanCreate)), Guid("06B48F26-D361-492B-BA9A-DC32FE1FF500"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("TorleLor.IPropertyServiceEvents\u0000\u0000")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("06B48F26-D361-492B-BA9A-DC32FE1FF500"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("TorleLor.IPropertyServiceEvents\u0000\u0000")]
 	public class PropertyServiceClass : IPropertyService, PropertyService, IPropertyServiceEvents_Event
 	{
 		/// <summary>

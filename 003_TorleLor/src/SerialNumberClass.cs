@@ -7,7 +7,7 @@ namespace TorleLor
 	/// <summary>
 	/// Creatable coclass with no event source, so it raises no callbacks.
 	/// </summary>
-	[ComImport, Guid("B2F3712A-695D-42B8-8885-DF445090BF46"), TypeLibType((short)(TypeLibTypeFlags.FCanCreate)), ClassInterface(ClassInterfaceType.None)]
+	[ComImport, Guid("B2F3712A-695D-42B8-8885-DF445090BF46"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
 	public class SerialNumberClass : ISerialNumber, SerialNumber
 	{
 		/// <summary>
