@@ -23,11 +23,9 @@ public class WabReader
 
     public bool openWab()
     {
-        bool openWabRtn = false;
         try
         {
-            openWabRtn = modWabReader.kWabOpen(ref kw);
-            return openWabRtn;
+            return modWabReader.kWabOpen(ref kw);
         }
         catch (Exception ex)
         {
@@ -38,28 +36,22 @@ public class WabReader
 
     public bool closeWab()
     {
-
-        bool closeWabRtn = false;
         try
         {
             modWabReader.kWabClose(ref kw);
-            closeWabRtn = true;
+            return true;
         }
         catch (Exception ex)
         {
             throw new Exception("wabReader: closeWab() ", ex);
         }
-        return closeWabRtn;
     }
 
     public int wabGetNumEntries()
     {
-
-        int cnt = 0;
         try
         {
-            cnt = modWabReader.kWabGetNumEntries(ref kw);
-            return cnt; ;
+            return modWabReader.kWabGetNumEntries(ref kw);
         }
         catch (Exception ex)
         {
@@ -75,7 +67,6 @@ public class WabReader
         // ref. The array therefore has to be allocated before the call and hold at least
         // entryCount elements.
         modWabReader.SBinary[] wabEntries = new modWabReader.SBinary[entryCount + 1];
-        modWabReader.SBinary wabEntryItem;
 
         int entryCnt = 0;
         try
@@ -85,10 +76,9 @@ public class WabReader
             int counter;
             for (counter = 0; counter <= entryCnt - 1; counter++)
             {
-                wabEntryItem = wabEntries[counter];
                 // Keys are the indices 0 to entryCnt - 1, so the SortedList keeps the order in
                 // which the native call returned the entries.
-                wabContactsListMobile.Add(counter, wabEntryItem);
+                wabContactsListMobile.Add(counter, wabEntries[counter]);
             }
             return wabContactsListMobile;
         }
@@ -106,9 +96,8 @@ public class WabReader
         int propLen = 255;
 
         // This pre-sized NUL string is the writable buffer marshalled as VBByRefStr. Its length
-        // must stay in step with propLen so the native side stays within the buffer.
-        string nameStr = new string('\0', 255);
-        string nameStrTrim = "";
+        // is propLen, so the native side stays within the buffer.
+        string nameStr = new string('\0', propLen);
 
         try
         {
@@ -118,13 +107,11 @@ public class WabReader
             if (modWabReader.kWabGetProp_String(ref kw, ref sBinaryContact, curProp, ref nameStr, propLen, false))
             {
                 // Strips the NUL padding left in the buffer after the copied text.
-                nameStrTrim = nameStr.Trim(new char());
-                return nameStrTrim;
+                return nameStr.Trim(new char());
             }
             // Returned whenever the property read reports failure, so callers always get a
             // non-empty string.
-            nameStrTrim = "NAME MISSING";
-            return nameStrTrim;
+            return "NAME MISSING";
         }
         catch (Exception ex)
         {
@@ -139,19 +126,16 @@ public class WabReader
         int curProp = 0x3A1C001E;
         int propLen = 64;
 
-        string mobileStr = new string('\0', 64);
-        string mobileStrTrim = "";
+        string mobileStr = new string('\0', propLen);
 
         try
         {
             sBinaryContact = (modWabReader.SBinary)(currContact ?? new modWabReader.SBinary());
             if (modWabReader.kWabGetProp_String(ref kw, ref sBinaryContact, curProp, ref mobileStr, propLen, false))
             {
-                mobileStrTrim = mobileStr.Trim(new char());
-                return mobileStrTrim;
+                return mobileStr.Trim(new char());
             }
-            mobileStrTrim = "No Mobile";
-            return mobileStrTrim;
+            return "No Mobile";
         }
         catch (Exception ex)
         {
