@@ -1,6 +1,6 @@
 /*
- * Stand-in for kwab.dll, the Windows Address Book reader that 004_ZentetroWabReader calls (not
- * the real library). It reads contacts from a plain data file, one "name<TAB>mobile" a line (the
+ * Stand-in for kwab.dll, the Windows Address Book reader that src/Zentetro/WabReader calls (not the
+ * real library). It reads contacts from a plain data file, one "name<TAB>mobile" a line (the
  * mobile may be empty), named by the environment variable KWAB_CONTACTS or else by the appSettings
  * key "contacts" of the running program's .config (relative to that file). It serves the display
  * name (0x3001001E) and the mobile number (0x3A1C001E); every other property reports failure.
