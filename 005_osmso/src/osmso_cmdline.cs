@@ -65,7 +65,7 @@ namespace osmso
 				      this.Controls.AddRange(new System.Windows.Forms.Control[] {this.testLabel});
 				      this.Name = "Form1";
 				      this.Text = "Form1";
-				      this.Load += new System.EventHandler(this.Form1_Load);
+				      this.Load += new System.EventHandler(this.osmso_cmdline_Load);
 				      this.ResumeLayout(false);
 				    }
 					#endregion
@@ -113,8 +113,7 @@ namespace osmso
                       }
 					}
 					
-				  // Form1
-				    private void Form1_Load(object sender, System.EventArgs e)
+				    private void osmso_cmdline_Load(object sender, System.EventArgs e)
 				    {
 				        try{
 				          // Hiding first keeps the empty launcher window off screen while each
@@ -122,7 +121,7 @@ namespace osmso
 				          // since this is the form passed to Application.Run, closing it ends the
 				          // process.
 				          Hide();
-				          testFn(Environment.GetCommandLineArgs());
+				          openCommandWindow(Environment.GetCommandLineArgs());
 				          Close();
 				        }
 				        catch(Exception ex)
@@ -130,7 +129,7 @@ namespace osmso
 				            TraceLog.ProcessExceptions(ex);
 				        }
 				    }
-				    private void testFn(string[] args)
+				    private void openCommandWindow(string[] args)
 				    {
 				        try
 				        {
@@ -200,7 +199,7 @@ namespace osmso
 				        catch(Exception ex)
 				        {
 				            // Failures while opening a window are logged here and not rethrown, so
-				            // Form1_Load still reaches Close.
+				            // osmso_cmdline_Load still reaches Close.
 				            TraceLog.WriteLine(ex.Message);
 				            TraceLog.WriteLine(ex.StackTrace);
 				            TraceLog.Flush();
