@@ -8,7 +8,7 @@
 set -eu
 cd "$(dirname "$0")"
 export MONO_IOMAP=all MONO_HELP_VIEWER=xchm
-dotnet build 005_osmso/osmso.csproj -nologo -v q >/dev/null
+dotnet build src/osmso/osmso.csproj -nologo -v q >/dev/null
 dotnet build stubs/Outlook/Host/Host.csproj -nologo -v q >/dev/null
 dotnet build stubs/gateway/Gateway.csproj -nologo -v q >/dev/null
 setup/install.sh
@@ -19,7 +19,7 @@ fi
 program=$1
 shift
 case "$program" in
-	osmso) exec mono 005_osmso/bin/Debug/net48/osmso.exe "$@" ;;
+	osmso) exec mono src/osmso/bin/Debug/net48/osmso.exe "$@" ;;
 	outlook) exec mono stubs/Outlook/Host/bin/Debug/net48/OutlookHost.exe ;;
 	*) echo "usage: ./run.sh osmso <command> | ./run.sh outlook" >&2; exit 2 ;;
 esac
