@@ -35,7 +35,7 @@ namespace AccountControls {
 			base.Dispose( disposing );
 		}
 
-			#region umm
+			#region Component Designer generated code
 		private void InitializeComponent() {
 			this.termsGBox = new System.Windows.Forms.GroupBox();
 			this.disagreeCBox = new System.Windows.Forms.CheckBox();

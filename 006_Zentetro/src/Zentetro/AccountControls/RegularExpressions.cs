@@ -21,8 +21,7 @@ namespace Zentetro.AccountControls
 					"^[\\w?'\\.\\-]+@[a-zA-Z0-9\\-]+(\\.[a-zA-Z0-9\\-]{1,})*(\\.[a-zA-Z]{2,4}){1,2}$");
 
 				// A null email makes Match throw ArgumentNullException.
-				System.Text.RegularExpressions.Match m = emailRegEx.Match(email); 
-				return m.Success;
+				return emailRegEx.Match(email).Success;
 
 			}
 			catch(Exception ex)

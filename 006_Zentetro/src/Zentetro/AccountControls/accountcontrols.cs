@@ -66,7 +66,7 @@ namespace Zentetro.AccountControls {
 			base.Dispose( disposing );
 		}
 
-			#region umm
+			#region Component Designer generated code
 		private void InitializeComponent() {
 			this.headingLabel = new System.Windows.Forms.Label();
 			this.pwdTBox = new System.Windows.Forms.TextBox();

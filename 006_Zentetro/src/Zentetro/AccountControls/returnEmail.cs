@@ -37,7 +37,7 @@ namespace Zentetro.AccountControls {
 			base.Dispose( disposing );
 		}
 
-			#region umm
+			#region Component Designer generated code
 		private void InitializeComponent() {
 			this.headingLabel = new System.Windows.Forms.Label();
 			this.emailTBox = new System.Windows.Forms.TextBox();
@@ -148,7 +148,7 @@ namespace Zentetro.AccountControls {
 
 		private void loadEmail(object sender, System.EventArgs e) {
 		
-			string m;
+			string mobileNumber;
 
 			try {
 				// When shown, the mobile box keeps typed text, or else uses the property, or else
@@ -160,14 +160,14 @@ namespace Zentetro.AccountControls {
 					// pull the mobile number from the user settings if available
 
 					try {
-						m = myPhoneNoTxt.Text.Trim();
-						if (m.Length <= 0) { // if there is nothing in the box ...
+						mobileNumber = myPhoneNoTxt.Text.Trim();
+						if (mobileNumber.Length <= 0) { // if there is nothing in the box ...
 							// check the property for a value
-							m = myPhoneNumber;
+							mobileNumber = myPhoneNumber;
 						
-							if (m.Length <= 0) myPhoneNoTxt.Text = getUserMobile(emailTBox.Text.Trim());
-							else myPhoneNoTxt.Text = m; // if something is in the property, load that in
-						} else myPhoneNoTxt.Text = m;
+							if (mobileNumber.Length <= 0) myPhoneNoTxt.Text = getUserMobile(emailTBox.Text.Trim());
+							else myPhoneNoTxt.Text = mobileNumber; // if something is in the property, load that in
+						} else myPhoneNoTxt.Text = mobileNumber;
 					}
 					catch {myPhoneNoTxt.Text = "" ;}
 				

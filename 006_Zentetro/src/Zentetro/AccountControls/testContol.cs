@@ -144,10 +144,6 @@ namespace Zentetro.AccountControls
 
 		private void testButton_Click(object sender, System.EventArgs e)
 		{
-			string uid = _uid;
-			string pwd = _pwd;
-			Image theImage=null;
-
 			try
 			{
 				testResultLabel.Text="Testing account settings...";
@@ -159,21 +155,19 @@ namespace Zentetro.AccountControls
                 auth.AsyncMode=0; //NOT sent via asynchronous method.
 				// 0 means success, 1 a login error, 2 an unknown username, 3 a disabled account;
 				// every other code is shown as a gateway failure.
-				int iRx=(int)auth.Login(uid, pwd, "3985");
+				int loginResult=auth.Login(_uid, _pwd, "3985");
  
 				// If Login throws, the catch below resets the cursor instead.
 				this.Cursor = Cursors.Arrow;
 
-				switch (iRx)
+				switch (loginResult)
 				{	
 					//success
 					case 0:
 						testResultLabel.ForeColor = Color.Green;
 						// The resource name must match the embedded file's namespace-qualified
 						// path; if it doesn't, the stream is null and Image.FromStream throws.
-						Stream s= System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.ok_but.gif");
-						theImage = Image.FromStream(s);
-						insertImage(theImage);
+						insertImage(Image.FromStream(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.ok_but.gif")));
 						groupBox1.Text="\tTest Successful !";
 						testResultLabel.Text="Username and Password are valid.\nYou are now ready to start using the EmailSMS service.";
 						break;
@@ -181,9 +175,7 @@ namespace Zentetro.AccountControls
 					//login error
 					case 1:
 						testResultLabel.ForeColor = Color.Red;
-						Stream s1= System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.error_but.gif");
-						theImage = Image.FromStream(s1);
-						insertImage(theImage);
+						insertImage(Image.FromStream(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.error_but.gif")));
 						groupBox1.Text="\tLogin failed !";
 						testResultLabel.Text="Select the 'Back' button and change your login details.";
 						break;
@@ -191,9 +183,7 @@ namespace Zentetro.AccountControls
 					//unknown username
 					case 2:
 						testResultLabel.ForeColor = Color.Red;
-						Stream s2= System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.error_but.gif");
-						theImage = Image.FromStream(s2);
-						insertImage(theImage);
+						insertImage(Image.FromStream(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.error_but.gif")));
 						groupBox1.Text="\tLogin failed !";
 						testResultLabel.Text="Select the 'Back' button and change your login details.";
 						break;
@@ -201,9 +191,7 @@ namespace Zentetro.AccountControls
 					//account disabled
 					case 3:
 						testResultLabel.ForeColor = Color.Red;
-						Stream s3= System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.error_but.gif");
-						theImage = Image.FromStream(s3);
-						insertImage(theImage);
+						insertImage(Image.FromStream(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.error_but.gif")));
 						groupBox1.Text="\tLogin failed !";
 						// Case 3 is the disabled-account code; this text is the only message
 						// specific to it.
@@ -214,9 +202,7 @@ namespace Zentetro.AccountControls
 					default:
 						testResultLabel.ForeColor = Color.Red;
 						groupBox1.Text="\tError !";
-						Stream s4= System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.error_but.gif");
-						theImage = Image.FromStream(s4);
-						insertImage(theImage);
+						insertImage(Image.FromStream(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Zentetro.AccountControls.Images.error_but.gif")));
 						testResultLabel.Text="Unable to contact gateway. Please check your internet connection settings.";
 						break;
 				}
