@@ -296,12 +296,11 @@ namespace Zentetro.AccountForms
 			try
 			{
 				DataTable tmpTable = new DataTable();
-				DataColumn workCol;
 				// Column order matters: the buttons read the account name from column 0, and
 				// displayAccounts fills these columns by name.
-				workCol = tmpTable.Columns.Add("Account Name", typeof(string));
-				workCol = tmpTable.Columns.Add("Provider", typeof(string));
-				workCol = tmpTable.Columns.Add("Options", typeof(string));
+				tmpTable.Columns.Add("Account Name", typeof(string));
+				tmpTable.Columns.Add("Provider", typeof(string));
+				tmpTable.Columns.Add("Options", typeof(string));
 				tmpTable.AcceptChanges();
 				return tmpTable;
 			}
@@ -317,15 +316,15 @@ namespace Zentetro.AccountForms
 		{
 			  try
 			  {
-				NewAccount tmpConfig = new NewAccount();			
-				tmpConfig.ShowDialog();
+				NewAccount newAccount = new NewAccount();			
+				newAccount.ShowDialog();
 				// The grid is refreshed only when the dialog returns OK.
-				if (tmpConfig.DialogResult == DialogResult.OK)
+				if (newAccount.DialogResult == DialogResult.OK)
 				{
 					this.displayAccounts();
 					this.accountGrid.Update();				
 				}		
-				tmpConfig.Dispose();
+				newAccount.Dispose();
 			  }
 			  catch(Exception ex)
 			  {
@@ -432,7 +431,7 @@ namespace Zentetro.AccountForms
 			try
 			{
 				AlterForm propForm = new AlterForm();
-				propForm.getAccountName = this.accountGrid[this.accountGrid.CurrentRowIndex,0].ToString();
+				propForm.AccountName = this.accountGrid[this.accountGrid.CurrentRowIndex,0].ToString();
 				propForm.ShowDialog();
 				if (propForm.DialogResult == DialogResult.OK)
 				{

@@ -49,7 +49,7 @@ namespace Zentetro.AccountForms
 		/// Write-only, and it must be set before the form is shown. AlterForm_Load reads the
 		/// password, e-mail and mobile number from the registry key named by this value.
 		/// </summary>
-		public string getAccountName
+		public string AccountName
 		{
 			set
 			{
