@@ -166,11 +166,10 @@ namespace Zentetro.ContactsForm
 				// The table name must stay "FailedContacts", matching the grid's table style
 				// mapping, or the grid ignores the configured columns and widths.
 				System.Data.DataTable Table = new System.Data.DataTable ("FailedContacts");
-				System.Data.DataColumn col;
 
 				// Column names must match the column styles' mapping names.
-				col = Table.Columns.Add ("Recipient Name", typeof(System.String));
-				col = Table.Columns.Add ("Message", typeof(System.String));
+				Table.Columns.Add ("Recipient Name", typeof(System.String));
+				Table.Columns.Add ("Message", typeof(System.String));
 
 				Table.AcceptChanges();
 
