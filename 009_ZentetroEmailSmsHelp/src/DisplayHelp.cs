@@ -51,11 +51,11 @@ namespace Zentetro.EmailSmsHelp
 			Control currentControl=null;
 			try
 			{
-				IntPtr ihwnd=GetFocus();
-				if (ihwnd!=IntPtr.Zero)
+				IntPtr focusedWindow=GetFocus();
+				if (focusedWindow!=IntPtr.Zero)
 				{
 					// FromHandle gives null when the focused window is not a managed control.
-					currentControl=Control.FromHandle( ihwnd );
+					currentControl=Control.FromHandle( focusedWindow );
 					Help.ShowHelp(currentControl, HelpLocation()+"\\EmailSMSV2help.chm"); 
 				}
 			}
@@ -70,9 +70,9 @@ namespace Zentetro.EmailSmsHelp
 		{
 			Help.ShowHelp(parent, HelpLocation()+"\\EmailSMSV2help.chm"); 
 
-			currentWindow(parent.Handle.ToInt32());
+			waitForHelpToClose(parent.Handle.ToInt32());
 		}
-		private static void currentWindow(int ownWindow)
+		private static void waitForHelpToClose(int ownWindow)
 		{
 			// wait until the foreground window no longer has a title
 			int hwnd=0;
@@ -82,7 +82,7 @@ namespace Zentetro.EmailSmsHelp
 				hwnd = GetForegroundWindow();
 				// The title is read once before polling so the loop starts from the window that
 				// was in front when help opened.
-				GetWindowText(hwnd,windowTitle,256); 
+				GetWindowText(hwnd,windowTitle,windowTitle.Capacity); 
 				// Polls every 500 ms on the calling thread and returns only once the title reads
 				// empty, which blocks the caller until then. Help opens asynchronously, so while the
 				// caller's own window is still in front the foreground window is read again.
@@ -92,7 +92,7 @@ namespace Zentetro.EmailSmsHelp
 					if (hwnd == ownWindow)
 						hwnd = GetForegroundWindow();
 					windowTitle.Remove(0,windowTitle.Length);
-					GetWindowText(hwnd,windowTitle,256); 
+					GetWindowText(hwnd,windowTitle,windowTitle.Capacity); 
 					if (windowTitle.Length==0) 
 						break;
 				}
@@ -104,17 +104,17 @@ namespace Zentetro.EmailSmsHelp
 		}
 		private static string HelpLocation()
 		{
-			string HelpLocation="";
+			string helpFolder="";
 			try
 			{
-				HelpLocation=Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles).ToString();
+				helpFolder=Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
 				// Only the "Dalvedor" distributor value picks the Dalvedor folder; any other
 				// value, including a missing one, falls back to zentetro.
 				if (RegistryFunctions.RegistryFunctions.ZentetroApplicationKey("Distributor")=="Dalvedor")
-                    HelpLocation = HelpLocation + @"\Optus\EmailSMS";
+                    helpFolder = helpFolder + @"\Optus\EmailSMS";
 				else
-                    HelpLocation = HelpLocation + @"\zentetro\EmailSMS";
-				return HelpLocation;
+                    helpFolder = helpFolder + @"\zentetro\EmailSMS";
+				return helpFolder;
 			}
 			catch(Exception ex)
 			{
