@@ -427,10 +427,10 @@ namespace Zentetro.OptionsScreen
 				// and OK handlers.
 				signatureTextBox.Enabled = signatureCheckBox.Checked;
 			}//end of try
-			catch(Exception TargetException)
+			catch(Exception ex)
 			{
 				//process error
-				TraceLog.ProcessExceptions(TargetException);
+				TraceLog.ProcessExceptions(ex);
 			}//end of catch
 		}
 		private void removeCheckBox_CheckedChanged(object sender, System.EventArgs e)
@@ -439,10 +439,10 @@ namespace Zentetro.OptionsScreen
 			{
 				removeTxtBox.Enabled = this.removeCheckBox.Checked;
 			}//end of try
-			catch(Exception TargetException)
+			catch(Exception ex)
 			{
 				//process error
-				TraceLog.ProcessExceptions(TargetException);
+				TraceLog.ProcessExceptions(ex);
 			}//end of catch
 		}
 	}

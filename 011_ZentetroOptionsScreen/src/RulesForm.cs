@@ -773,14 +773,14 @@ namespace Zentetro.OptionsScreen
 						definitionDS.Tables[0].Rows.Remove(FoundRows[i]);
 				}
 
-				DataRow foundRow = definitionDS.Tables[0].NewRow();
+				DataRow newRow = definitionDS.Tables[0].NewRow();
 
 				// New rules are switched on by default.
-				foundRow["use"] = true;
-				foundRow["phrase"] = this.replaceTextBox.Text.Trim();
-				foundRow["replace"] = this.withTextBox.Text.Trim();		
+				newRow["use"] = true;
+				newRow["phrase"] = this.replaceTextBox.Text.Trim();
+				newRow["replace"] = this.withTextBox.Text.Trim();		
 
-				definitionDS.Tables[0].Rows.Add(foundRow);
+				definitionDS.Tables[0].Rows.Add(newRow);
 			}
 			catch(ArgumentException eX)
 			{

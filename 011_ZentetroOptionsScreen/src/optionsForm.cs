@@ -846,8 +846,8 @@ namespace Zentetro.OptionsScreen
 		{
 			try
 			{
-				ProxyForm addvanceOptions = new ProxyForm();
-				addvanceOptions.ShowDialog();
+				ProxyForm advancedOptions = new ProxyForm();
+				advancedOptions.ShowDialog();
 			}
 			catch(System.Exception exc)
 			{
