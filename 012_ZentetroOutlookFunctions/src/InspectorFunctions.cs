@@ -37,7 +37,7 @@ namespace Zentetro.OutlookFunctions
 			{
 				// The add-in's button sits on the compose window, so the active inspector's
 				// current item is the message being sent.
-				sentItem = (MailItem)((_Inspector)(Init.OtlApplication.ActiveInspector())).CurrentItem;
+				sentItem = (MailItem)Init.OtlApplication.ActiveInspector().CurrentItem;
 				// The item is saved first so the Redemption wrapper reads the latest To,
 				// recipients and body typed in the window.
 				sentItem.Save();
@@ -45,8 +45,6 @@ namespace Zentetro.OutlookFunctions
 				MessageObject.Item=sentItem;
 				
 				string msgTo		= "";
-				string smsTo		= "";
-				int NoOfRecipients	= 0;
 
 				msgTo = MessageObject.To;
 
@@ -60,15 +58,9 @@ namespace Zentetro.OutlookFunctions
 				else
 				{
 					
-					smsTo = msgTo.Replace(",",";");
-					smsTo.Trim(); 
-
-					string[] Items		= smsTo.Split(';');
-
 					SafeRecipients oRecipients;
 
 					oRecipients = MessageObject.Recipients;
-					NoOfRecipients = oRecipients.Count;
 
 					if(MessageObject.Body.Trim()== "")
 					{
@@ -277,7 +269,7 @@ namespace Zentetro.OutlookFunctions
 						oDestAddressEntries = oAddressLists.Item(i).AddressEntries;
 
 						MAPITable oDestTable = new MAPITable();
-						oDestTable.Item = (object)oDestAddressEntries;
+						oDestTable.Item = oDestAddressEntries;
 
 						TableFilter oDestAddressFilter = oDestTable.Filter;
 						oDestAddressFilter.Clear();
@@ -293,10 +285,8 @@ namespace Zentetro.OutlookFunctions
 						oDestTable.GoToFirst();
 						try
 						{
-							foreach(AddressEntry oDestAEs in oDestAddressEntries)
+							foreach(AddressEntry oDestAE in oDestAddressEntries)
 							{
-								AddressEntry oDestAE = (AddressEntry)oDestAEs;
-							
 								if (oDestAE != null && oDestAE.Address == RecipientAddress.Address)
 								{
 
@@ -410,14 +400,13 @@ namespace Zentetro.OutlookFunctions
 			
 			try 
 			{
-				sentItem = (MailItem)((_Inspector)(Init.OtlApplication.ActiveInspector())).CurrentItem;
+				sentItem = (MailItem)Init.OtlApplication.ActiveInspector().CurrentItem;
 				sentItem.Save();
 
 				MessageObject = new SafeMailItem();	
 				MessageObject.Item=sentItem;
 				
 				string msgTo		= "";
-				int NoOfRecipients	= 0;
 				bool Resolve		= true;
 
 
@@ -436,7 +425,6 @@ namespace Zentetro.OutlookFunctions
 
 					oRecipients = MessageObject.Recipients;
 
-					NoOfRecipients = oRecipients.Count;
 					if( oRecipients.Count < 1)
 					{
 					 
@@ -602,7 +590,7 @@ namespace Zentetro.OutlookFunctions
 						try
 						{
 							MAPITable oDestTable = new MAPITable();
-							oDestTable.Item = (object)oDestAddressEntries;
+							oDestTable.Item = oDestAddressEntries;
 
 							TableFilter oDestAddressFilter = oDestTable.Filter;
 							oDestAddressFilter.Clear();
@@ -615,10 +603,8 @@ namespace Zentetro.OutlookFunctions
 							oDestAddressFilter.Restrict();
 							oDestTable.GoToFirst();
 
-							foreach(AddressEntry oDestAEs in oDestAddressEntries)
+							foreach(AddressEntry oDestAE in oDestAddressEntries)
 							{
-								AddressEntry oDestAE = (AddressEntry)oDestAEs;
-							
 								if (oDestAE != null && oDestAE.Address == RecipientAddress.Address)
 								{
 

@@ -98,9 +98,9 @@ namespace Zentetro.OutlookFunctions {
 				  
 					if(MessageBox.Show(smsError, "Invalid Account Information", 
 						   MessageBoxButtons.OKCancel) == DialogResult.OK) {
-						NewAccount reggy = new NewAccount();
-						reggy.ShowDialog();
-						reggy.Dispose();
+						NewAccount accountWizard = new NewAccount();
+						accountWizard.ShowDialog();
+						accountWizard.Dispose();
 					}
 				}
 
@@ -140,7 +140,7 @@ namespace Zentetro.OutlookFunctions {
 		/// </summary>
 		/// <param name="appointment">An Appointment reminder.</param>
 		public static void SendReminderItem(AppointmentItem appointment, ref string msgID) {				
-			SafeAppointmentItem safeAppintment = new SafeAppointmentItemClass();
+			SafeAppointmentItem safeAppointment = new SafeAppointmentItemClass();
 			SMSFunctions		sms			   = new SMSFunctions();
 			SortedList			recipientList = new SortedList();
 			string				reminderMessage;			
@@ -150,7 +150,7 @@ namespace Zentetro.OutlookFunctions {
 
 			try {
 				// Create binding between safe Appointment and Outlook appointment item
-				safeAppintment.Item = appointment;
+				safeAppointment.Item = appointment;
 
 				// Adds the mobile number setup in Options as the only recipient
 				recipientList.Add(RegistryFunctions.GetNotifyNumber(), RegistryFunctions.GetNotifyNumber());
@@ -158,7 +158,7 @@ namespace Zentetro.OutlookFunctions {
 				// Create the reminder message
 				reminderMessage = "Appointment Reminder\n" + appointment.Start + "\n";
 				reminderMessage += appointment.Subject + "\nLocation: " + appointment.Location + "\n" 
-					+ safeAppintment.Body;
+					+ safeAppointment.Body;
 
 				// Without a reminder the text is scheduled for the start time. With one it goes
 				// that many minutes earlier, e.g. a 10:00 start with 15 minutes gives 9:45.
@@ -253,7 +253,7 @@ namespace Zentetro.OutlookFunctions {
 				TraceHandling.AppendText("Zentetro.OutlookFunctions.OutlookSMSFunctions.SendReminderItem");
 				TraceHandling.ProcessException(e);
 			} finally {
-				safeAppintment = null;
+				safeAppointment = null;
 			}
 		}
 
@@ -267,7 +267,6 @@ namespace Zentetro.OutlookFunctions {
 			int returnVal = -99;
 			string serialNumber = "";
 			string smsKey = "";
-			string tmpURL = "";
 			string strProxyURL = "";
 			string strProxyPort = "";
 
@@ -567,18 +566,18 @@ namespace Zentetro.OutlookFunctions {
 		public static MAPIFolder CreateSentItemFolder() {			
 			// The SMS folder lives under the default Sent Items folder of the current Outlook
 			// session.
-			MAPIFolder photoLibrary = Init.OtlApplication.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderSentMail);			
-			MAPIFolder newFolder;
+			MAPIFolder sentMailFolder = Init.OtlApplication.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderSentMail);			
+			MAPIFolder smsFolder;
 
 			try {
 				// Looking up a folder that does not exist throws. Any exception here is taken to
 				// mean the folder is missing, and it is created.
-				newFolder = photoLibrary.Folders["SMS Sent Items"];
+				smsFolder = sentMailFolder.Folders["SMS Sent Items"];
 			} catch {
-				newFolder = photoLibrary.Folders.Add("SMS Sent Items", System.Reflection.Missing.Value);
+				smsFolder = sentMailFolder.Folders.Add("SMS Sent Items", System.Reflection.Missing.Value);
 			}
 			
-			return newFolder;
+			return smsFolder;
 		}	
 		#endregion			    
 	}

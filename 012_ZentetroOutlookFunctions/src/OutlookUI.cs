@@ -678,7 +678,7 @@ namespace Zentetro.OutlookFunctions
             // bars can be edited. The item is never shown or saved.
             MailItem oMailItem = (MailItem)Init.OtlApplication.CreateItem(
                                 OlItemType.olMailItem);
-            Inspector oInspector = (Inspector)oMailItem.GetInspector;
+            Inspector oInspector = oMailItem.GetInspector;
             try
             {
                     try
@@ -722,7 +722,7 @@ namespace Zentetro.OutlookFunctions
             catch
             {
                 //add TaskBar
-                cbrOtlTaskBar = OtlInspector.CommandBars.Add(CommandbarName,(object)MsoBarPosition.msoBarTop, Missing, (object)false);
+                cbrOtlTaskBar = OtlInspector.CommandBars.Add(CommandbarName, MsoBarPosition.msoBarTop, Missing, false);
             }
             // Visibility, position and name are applied whether the bar was found or just added,
             // so a bar the user hid is shown again.
@@ -745,7 +745,7 @@ namespace Zentetro.OutlookFunctions
             catch
             {
                 //add TaskBar
-                cbrOtlTaskBar = OtlExplorer.CommandBars.Add(CommandbarName, (object)1, Missing, (object)false);
+                cbrOtlTaskBar = OtlExplorer.CommandBars.Add(CommandbarName, MsoBarPosition.msoBarTop, Missing, false);
              }
             cbrOtlTaskBar.Visible = true;
             cbrOtlTaskBar.Left = 1;
