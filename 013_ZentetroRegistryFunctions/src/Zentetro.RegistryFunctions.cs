@@ -594,8 +594,6 @@ namespace Zentetro.RegistryFunctions
 			{
 				rKey = currentAccountKey();
 
-				string temp = rKey.GetValue("Reply Number").ToString();
-
 				return (rKey.GetValue("Reply Number").ToString());
 			}
 			catch 
@@ -1370,15 +1368,15 @@ namespace Zentetro.RegistryFunctions
 		/// <summary>
 		/// Sets the current active users optimise value into the registry
 		/// </summary>
-		/// <param name="useProxy">The current active users optimise status</param>
-		public static void setUseOptimise(bool useProxy)
+		/// <param name="useOptimise">The current active users optimise status</param>
+		public static void setUseOptimise(bool useOptimise)
 		{
 			Microsoft.Win32.RegistryKey rKey = null;
 
 			try
 			{
 				rKey = currentAccountKey();
-				rKey.SetValue("optimise" , (useProxy) ? "true" : "false");
+				rKey.SetValue("optimise" , (useOptimise) ? "true" : "false");
 			}
 			catch (Exception ex)
 			{
@@ -1724,15 +1722,15 @@ namespace Zentetro.RegistryFunctions
 		/// <summary>
 		/// Sets the current proxy port into the registry
 		/// </summary>
-		/// <param name="address">The current proxy port</param>
-		public static void setProxyPort(string address)
+		/// <param name="port">The current proxy port</param>
+		public static void setProxyPort(string port)
 		{
 			Microsoft.Win32.RegistryKey rKey = null;
 
 			try
 			{
 				rKey = currentAccountKey();
-				rKey.SetValue("proxy port" , address);
+				rKey.SetValue("proxy port" , port);
 			}
 			catch (Exception ex)
 			{
@@ -1852,11 +1850,10 @@ namespace Zentetro.RegistryFunctions
 		/// </summary>
 		public static void testConnection ()
 		{
-			ISOAPServerservice ras = new ISOAPServerservice();
-			string version = "";
+			ISOAPServerservice server = new ISOAPServerservice();
 			try
 			{
-				version = ras.RedWebServiceVersion();
+				server.RedWebServiceVersion();
 				MessageBox.Show("EmailSMS Successfully Connected To The Internet." , "Connection Successfull" , MessageBoxButtons.OK , MessageBoxIcon.Information);
 			}
 			catch
@@ -1866,17 +1863,16 @@ namespace Zentetro.RegistryFunctions
 			}
 			finally
 			{
-				ras.Dispose();
+				server.Dispose();
 			}
 		}
 
 		public static void testConnectionSetup ()
 		{
-			ISOAPServerservice ras = new ISOAPServerservice();
-			string version = "";
+			ISOAPServerservice server = new ISOAPServerservice();
 			try
 			{
-				version = ras.RedWebServiceVersion();
+				server.RedWebServiceVersion();
 			}
 			catch
 			{
@@ -1885,7 +1881,7 @@ namespace Zentetro.RegistryFunctions
 			}
 			finally
 			{
-				ras.Dispose();
+				server.Dispose();
 			}
 		}
 
