@@ -104,13 +104,13 @@ namespace Zentetro.SMS.InterfaceFunctions
 			this.Name = "NotificationSendForm";
 			this.Text = "Send Reminder SMS";
 			this.TopMost = true;
-			this.Load += new System.EventHandler(this.ReminderSendForm_Load);
+			this.Load += new System.EventHandler(this.NotificationSendForm_Load);
 			this.ResumeLayout(false);
 
 		}
 		#endregion
 
-		private void ReminderSendForm_Load(object sender, System.EventArgs e)
+		private void NotificationSendForm_Load(object sender, System.EventArgs e)
 		{
 			CountDownTimer.Tick += new System.EventHandler(TimerTick);
 			CountDownTimer.Start();
@@ -138,10 +138,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 				}
 				else {DialogResult = DialogResult.OK;}
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				TraceHandling.AppendText("Zentetro.SMS.InterfaceFunctions.ReminderSendForm.TimerTick");
-				TraceHandling.ProcessException(coded);
+				TraceHandling.ProcessException(ex);
 			}
 		}
 

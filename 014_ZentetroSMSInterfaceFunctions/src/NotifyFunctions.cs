@@ -58,10 +58,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 				//
 				return notifyIt;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"Zentetro.OutlookFunctions.outlookSMSFunctions.CheckReminderImportance",coded);
+					"Zentetro.OutlookFunctions.outlookSMSFunctions.CheckReminderImportance",ex);
 			}
 
 		}
@@ -80,10 +80,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 				if(m.Success) {notifyIt = true;}
 				return  notifyIt; 
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"Zentetro.OutlookFunctions.outlookSMSFunctions.CheckReminderPhrase",coded);
+					"Zentetro.OutlookFunctions.outlookSMSFunctions.CheckReminderPhrase",ex);
 			}
 
 		}
@@ -94,14 +94,12 @@ namespace Zentetro.SMS.InterfaceFunctions
 			bool notifyIt = false;
 			try
 			{
-				Microsoft.Office.Interop.Outlook.OlSensitivity oAppSensitivity;
-				oAppSensitivity = appSensitivity;
 				// Codes are Confidential 0, Private 1, Personal 2 and anything else 3.
-				if (oAppSensitivity == MS_Outlook.OlSensitivity.olConfidential)
+				if (appSensitivity == MS_Outlook.OlSensitivity.olConfidential)
 				{inputValue="0";}
-				else if (oAppSensitivity == MS_Outlook.OlSensitivity.olPrivate)
+				else if (appSensitivity == MS_Outlook.OlSensitivity.olPrivate)
 				{inputValue="1";}
-				else if (oAppSensitivity == MS_Outlook.OlSensitivity.olPersonal)
+				else if (appSensitivity == MS_Outlook.OlSensitivity.olPersonal)
 				{inputValue="2";}
 				else {inputValue="3";}
 				// The setting is a comma-separated list of codes compared exactly, so "0, 1" never
@@ -112,10 +110,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 				}
 				return notifyIt;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"Zentetro.OutlookFunctions.outlookSMSFunctions.CheckReminderPhrase",coded);
+					"Zentetro.OutlookFunctions.outlookSMSFunctions.CheckReminderPhrase",ex);
 			}
 
 		}

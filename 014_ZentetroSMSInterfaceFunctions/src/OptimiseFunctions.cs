@@ -22,7 +22,7 @@ namespace Zentetro.SMS.InterfaceFunctions
 			try
 			{
 				// Get appdata folder path
-				filePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData).ToString();
+				filePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 				// Concatenate file path
 				filePath = filePath +  @"\EmailSMS_Optimise.xml";
 				// The file is checked first so that a missing dictionary surfaces as
@@ -40,10 +40,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 			{
 				throw f;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"OptimiseFunctions.GetOptimiseDefs",coded);
+					"OptimiseFunctions.GetOptimiseDefs",ex);
 			}
 
 		}
@@ -54,16 +54,15 @@ namespace Zentetro.SMS.InterfaceFunctions
 			try
 			{
 				// Get appdata folder path
-				filePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData).ToString();
+				filePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 				// Concatenate file path
 				filePath = filePath +  @"\EmailSMS_Optimise.xml";
 				if (!File.Exists(filePath))
 				{throw new FileNotFoundException("Unable to locate the EmailSMS optimise dictionary at location: " +
 					"\n\t"+ filePath + "\n\nPlease reinstall EmailSMS to rectify problem.");}
-				DataSet myDataSet = new DataSet();
 				// Every row but the deleted ones, with its current values; a dictionary whose rows
 				// were all deleted is written as an empty table.
-				myDataSet = optimiseDefs.GetChanges(DataRowState.Added | DataRowState.Modified | DataRowState.Unchanged);
+				DataSet myDataSet = optimiseDefs.GetChanges(DataRowState.Added | DataRowState.Modified | DataRowState.Unchanged);
 				if (myDataSet == null)
 					myDataSet = optimiseDefs.Clone();
 				myDataSet.WriteXml(filePath, XmlWriteMode.WriteSchema);
@@ -72,10 +71,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 			{
 				throw f;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"OptimiseFunctions.SetOptimiseDefs",coded);
+					"OptimiseFunctions.SetOptimiseDefs",ex);
 			}
 
 		}
@@ -84,9 +83,8 @@ namespace Zentetro.SMS.InterfaceFunctions
 		{
 			try
 			{
-				DataSet myDataSet = new DataSet();
 				// The dictionary is read from disk on every call.
-				myDataSet = OptimiseFunctions.GetOptimiseDefs();
+				DataSet myDataSet = OptimiseFunctions.GetOptimiseDefs();
 				// Rows are applied in table order, and each row works on the output of the rows
 				// before it, so reordering rows can change the result.
 				for (int i = 0 ; i < myDataSet.Tables[0].Rows.Count ; i++)
@@ -110,10 +108,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 			{
 				throw f;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"OptimiseFunctions.OptimiseMessage",coded);
+					"OptimiseFunctions.OptimiseMessage",ex);
 			}
 
 		}
@@ -122,8 +120,7 @@ namespace Zentetro.SMS.InterfaceFunctions
 		{
 			try
 			{
-				DataSet myDataSet = new DataSet();
-				myDataSet = OptimiseFunctions.GetOptimiseDefs();
+				DataSet myDataSet = OptimiseFunctions.GetOptimiseDefs();
 				for (int i = 0 ; i < myDataSet.Tables[0].Rows.Count ; i++)
 				{
 					DataRow tableRow = myDataSet.Tables[0].Rows[i];
@@ -142,10 +139,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 			{
 				throw f;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"OptimiseFunctions.OptimiseMessage",coded);
+					"OptimiseFunctions.OptimiseMessage",ex);
 			}
 
 		}
@@ -154,8 +151,7 @@ namespace Zentetro.SMS.InterfaceFunctions
 		{
 			try
 			{
-				DataSet myDataSet = new DataSet();
-				myDataSet = OptimiseFunctions.GetOptimiseDefs();
+				DataSet myDataSet = OptimiseFunctions.GetOptimiseDefs();
 				// The timestamp is taken off before expansion so dictionary entries cannot alter
 				// it, and it is appended again on return. A timestamp that is not in the text is
 				// neither removed nor appended.
@@ -189,10 +185,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 			{
 				throw f;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"OptimiseFunctions.OptimiseMessage",coded);
+					"OptimiseFunctions.OptimiseMessage",ex);
 			}
 
 		}

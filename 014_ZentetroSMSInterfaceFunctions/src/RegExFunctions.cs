@@ -21,16 +21,16 @@ namespace Zentetro.SMS.InterfaceFunctions
 				Match m = r.Match(email);			
 				return m.Success;
 			}
-			catch(Exception coded)
-			{throw coded;}
+			catch(Exception ex)
+			{throw ex;}
 
 		}
 		//----------------------------------------------
 		public static bool CheckNumber(string mobileNum)
 		{
 			char[] sep = {' '};
-			string[] myArray = new string[0];
-			string myString  = "";
+			string[] numberParts = new string[0];
+			string unspacedNumber  = "";
 			
 			try
 			{
@@ -41,15 +41,15 @@ namespace Zentetro.SMS.InterfaceFunctions
 
 				// The retry runs with the spaces removed. For example, "04 1234 5678" fails the
 				// first match but passes as "0412345678".
-				myArray = mobileNum.Split(sep);
-				for (int i = 0; i < myArray.Length; i++)
-				{myString += myArray[i].Trim();}
-				m = r.Match(myString);
+				numberParts = mobileNum.Split(sep);
+				for (int i = 0; i < numberParts.Length; i++)
+				{unspacedNumber += numberParts[i].Trim();}
+				m = r.Match(unspacedNumber);
 				return m.Success;
 			
 			}
-			catch (Exception coded)
-			{throw new Exception("ContactForm: checkNumber", coded);}
+			catch (Exception ex)
+			{throw new Exception("ContactForm: checkNumber", ex);}
 		}
 		//----------------------------------------------
 		public static bool CheckMobileEmail(string mobileEmail)
@@ -63,8 +63,8 @@ namespace Zentetro.SMS.InterfaceFunctions
 				Match m = r.Match(mobileEmail);
 				return m.Success;
 			}
-			catch (Exception coded)
-			{throw new Exception("ContactForm: checkNumber", coded);}
+			catch (Exception ex)
+			{throw new Exception("ContactForm: checkNumber", ex);}
 		}
 		//----------------------------------------------
 		public static bool CheckReplyString(string replyString)
@@ -93,8 +93,8 @@ namespace Zentetro.SMS.InterfaceFunctions
 				}
 				return false;
 			}
-			catch (Exception coded)
-			{ throw new Exception("Optionform: CheckReplyString", coded);}
+			catch (Exception ex)
+			{ throw new Exception("Optionform: CheckReplyString", ex);}
 		}
 		//-----------
 		public static bool CheckNotifyString(string notifyString)
@@ -123,8 +123,8 @@ namespace Zentetro.SMS.InterfaceFunctions
 				}
 				return false;
 			}
-			catch (Exception coded)
-			{ throw new Exception("Optionform: CheckNotifyString", coded);}
+			catch (Exception ex)
+			{ throw new Exception("Optionform: CheckNotifyString", ex);}
 
 		}
 

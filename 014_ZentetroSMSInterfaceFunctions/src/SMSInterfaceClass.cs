@@ -36,10 +36,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 
 				return newFolderArray;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"SMSInterfaceClass: parseFolderString",coded);
+					"SMSInterfaceClass: parseFolderString",ex);
 			}
 		}
 
@@ -56,10 +56,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 				folderArray = folders.Split(';');
 				return folderArray;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"SMSInterfaceClass: parseOtlString",coded);
+					"SMSInterfaceClass: parseOtlString",ex);
 			}
 		}
 
@@ -73,10 +73,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 				return currFolder.Substring(currFolder.LastIndexOf("\\")+1, 
 					currFolder.Length-currFolder.LastIndexOf("\\")-1);
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"SMSInterfaceClass: folderName",coded);
+					"SMSInterfaceClass: folderName",ex);
 			}
 		}
 
@@ -91,14 +91,13 @@ namespace Zentetro.SMS.InterfaceFunctions
 				// gives 400/156 = 2 remainder 88, so 3 parts.
 				if (message.Length <= 160) {return 1;}
 				counter = message.Length/156;
-				int remainder = message.Length%156;
 				if (message.Length % 156 > 0) {counter++;}
 				return counter;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"SMSInterfaceClass: MessageCounter",coded);
+					"SMSInterfaceClass: MessageCounter",ex);
 			}
 		}
 		//---------------
@@ -133,10 +132,10 @@ namespace Zentetro.SMS.InterfaceFunctions
 				}
 				return msgArray;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"SMSInterfaceClass.parseMessage",coded);
+					"SMSInterfaceClass.parseMessage",ex);
 			}
 		}
 
@@ -178,43 +177,39 @@ namespace Zentetro.SMS.InterfaceFunctions
 				return tempStr;
 			}
 
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"Zentetro.SMS.SMSinterfaceClass.AppendSignature",coded);
+					"Zentetro.SMS.SMSinterfaceClass.AppendSignature",ex);
 			}
 		}
 		//---------------------
 		public static string RemoveSignature(string message)
 		{
-			string tempStr="";
 			try
 			{
 				// Only the last "\n" plus the trimmed signature, as AppendSignature adds it, is
 				// removed. If it is not present, LastIndexOf returns -1 and Remove throws.
-				tempStr = RemoveLast(message,
+				return RemoveLast(message,
 					"\n"+RegistryFunctions.RegistryFunctions.getSignature().Trim());
-				return tempStr;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"Zentetro.SMS.SMSinterfaceClass.RemoveSignature",coded);
+					"Zentetro.SMS.SMSinterfaceClass.RemoveSignature",ex);
 			}
 		}
 		//----------------------
 		public static string AppendTimeStamp(string message,string timeStamp)
 		{
-			string tempStr="";
 			try
 			{
-				tempStr = message + "\n" + timeStamp;
-				return tempStr;
+				return message + "\n" + timeStamp;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"Zentetro.SMS.SMSinterfaceClass.AppendTimeStamp",coded);
+					"Zentetro.SMS.SMSinterfaceClass.AppendTimeStamp",ex);
 			}
 		}
 		//----------------------
@@ -241,28 +236,26 @@ namespace Zentetro.SMS.InterfaceFunctions
 				}
 				return tempStr;
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"Zentetro.SMS.SMSinterfaceClass.RemoveTimeStamp",coded);
+					"Zentetro.SMS.SMSinterfaceClass.RemoveTimeStamp",ex);
 			}
 
 		}
 		//----------------------
 		private static string RemoveLast(string message, string inputStr)
 		{
-			string tempStr="";
 			try
 			{
 				// Only the last occurrence is removed, so identical text earlier in the body
 				// stays.
-				tempStr=message.Remove(message.LastIndexOf(inputStr), inputStr.Length);
-				return tempStr;
+				return message.Remove(message.LastIndexOf(inputStr), inputStr.Length);
 			}
-			catch (Exception coded)
+			catch (Exception ex)
 			{
 				throw new Exception(
-					"MessageForm.RemoveLast",coded);
+					"MessageForm.RemoveLast",ex);
 			}
 
 		}
