@@ -657,7 +657,6 @@ private System.Windows.Forms.Button optimiseButton;
 				if (RegistryFunctions.UseOptimise()) 
 					this.OnOptimiseClick();
 
-				//r66 forms disabling
 				btnAttachMMS.Enabled = false;
 				// A non-empty lblAttachment.Text holds the attached file path, and every send path
 				// checks it to choose MMS over SMS; clearing it sends as SMS. These controls stay
@@ -1002,7 +1001,6 @@ private System.Windows.Forms.Button optimiseButton;
 						//PREVIEW CHECK
 						if((RegistryFunctions.UsePreview()) || (lblAttachment.Text != "") || (this.tabContacts.SelectedTab == this.tabBroadcast))
 						{
-							//r66 above would not apply to a broadcast message
 							//Show the message preview form
 							int numberRecipient;
 							// A preview is always shown for an MMS or a broadcast, whatever the
@@ -1069,7 +1067,7 @@ private System.Windows.Forms.Button optimiseButton;
 						}
 						else
 						{
-							//DON'T USE PREVIEW- ADDED MODIFICATION R66
+							//DON'T USE PREVIEW
 							if (lblAttachment.Text == "")
 							{
 								//SMS GO TO ConfirmLogin
@@ -1077,7 +1075,7 @@ private System.Windows.Forms.Button optimiseButton;
 							}
 							else
 							{
-								//MMS ADDITION - R66
+								//MMS ADDITION
 								this.sendMMS.MMSContentPath = lblAttachment.Text;
 								this.sendMMS.ConfirmLoginDetails();
 							}
@@ -1209,8 +1207,7 @@ private System.Windows.Forms.Button optimiseButton;
 			{
 				//place messageTBox.SelectedText into clipboard
 				//empty the textbox text
-				string TBoxText = messageTBox.SelectedText;
-				System.Windows.Forms.Clipboard.SetDataObject(TBoxText);
+				System.Windows.Forms.Clipboard.SetDataObject(messageTBox.SelectedText);
 				messageTBox.SelectedText = "";
 			}
 			catch (Exception genException) 
@@ -1627,7 +1624,6 @@ private System.Windows.Forms.Button optimiseButton;
 		{
 			char[] arrChars;
 			int numberOfSemiColons;
-			int Ctr;
 			bool noGroups = false;
 			string strCompositeGroups;
 
@@ -1659,8 +1655,6 @@ private System.Windows.Forms.Button optimiseButton;
 					}
 					else
 					{
-						Ctr = ((numberOfSemiColons + 1) / 3);
-
 						string groupName = "";
 						string fullname = "";
 						int position = 1;
@@ -1744,7 +1738,7 @@ private System.Windows.Forms.Button optimiseButton;
 			string portN = "";
 			int webStatus;
 
-			com.zentetro.xml.ISOAPServerservice webName = new com.zentetro.xml.ISOAPServerservice();
+			com.zentetro.xml.ISOAPServerservice server = new com.zentetro.xml.ISOAPServerservice();
 			System.Net.IWebProxy webProx;
 
 			try
@@ -1756,7 +1750,6 @@ private System.Windows.Forms.Button optimiseButton;
 				// it.
 				try 
 				{
-					//av12
 					if( RegistryFunctions.UseProxy())
 					{
 						host = RegistryFunctions.getProxyAddress();
@@ -1768,14 +1761,14 @@ private System.Windows.Forms.Button optimiseButton;
 						if ((host.Length > 0) && (portN.Length > 0))
 						{
 							webProx = new System.Net.WebProxy(host.Trim(), Convert.ToInt32(portN.Trim()));
-							webName.Proxy = webProx;
+							server.Proxy = webProx;
 
 							string uid = "", pwd = "";
 							uid = RegistryFunctions.getProxyUid().Trim();
 							pwd = RegistryFunctions.getProxyPwd().Trim();
 										
 							if ((uid.Length > 0) && (pwd.Length > 0))
-								webName.Proxy.Credentials = new System.Net.NetworkCredential(uid, pwd);
+								server.Proxy.Credentials = new System.Net.NetworkCredential(uid, pwd);
 						}
 					}
 				}
@@ -1790,12 +1783,12 @@ private System.Windows.Forms.Button optimiseButton;
 						// key, no call is made and the result stays "".
 						Zentetro.SMS.Send.SMSFunctions.NewWebSerialNumber();
 						serN = RegistryFunctions.getSerial();
-						webStatus = webName.GetListNames(serN, sK, ref compositGroupNames);
+						webStatus = server.GetListNames(serN, sK, ref compositGroupNames);
 					}
 				}
 				else
 				{
-					webStatus = webName.GetListNames(serN, sK, ref compositGroupNames);
+					webStatus = server.GetListNames(serN, sK, ref compositGroupNames);
 					// Status 4 or 10 makes it fetch a new serial and key and retry once. The
 					// status of the retry is not checked.
 					if ((webStatus == 4) || (webStatus == 10))
@@ -1803,12 +1796,12 @@ private System.Windows.Forms.Button optimiseButton;
 						Zentetro.SMS.Send.SMSFunctions.NewWebSerialNumber();
 						serN = RegistryFunctions.getSerial();
 						sK = RegistryFunctions.getSMSKey();
-						webStatus = webName.GetListNames(serN, sK, ref compositGroupNames);
+						webStatus = server.GetListNames(serN, sK, ref compositGroupNames);
 					}
 				}
 			}
 			catch {}
-			finally {webProx = null; webName.Dispose(); System.GC.Collect();}
+			finally {webProx = null; server.Dispose(); System.GC.Collect();}
 
 			// On any failure this stays "", which btnGroups_Click shows as "No Groups Defined!".
 			return compositGroupNames;
@@ -1825,7 +1818,7 @@ private System.Windows.Forms.Button optimiseButton;
 			string host = "";
 			string portN = "";
 
-			com.zentetro.xml.ISOAPServerservice webName = new com.zentetro.xml.ISOAPServerservice();
+			com.zentetro.xml.ISOAPServerservice server = new com.zentetro.xml.ISOAPServerservice();
 			System.Net.IWebProxy webProx;
 
 			try
@@ -1846,7 +1839,6 @@ private System.Windows.Forms.Button optimiseButton;
 				{
 					try 
 					{
-						//av12
 						if( RegistryFunctions.UseProxy())
 						{
 
@@ -1859,14 +1851,14 @@ private System.Windows.Forms.Button optimiseButton;
 							if ((host.Length > 0) && (portN.Length > 0))
 							{
 								webProx = new System.Net.WebProxy(host.Trim(), Convert.ToInt32(portN.Trim()));
-								webName.Proxy = webProx;
+								server.Proxy = webProx;
 
 								string uid = "", pwd = "";
 								uid = RegistryFunctions.getProxyUid().Trim();
 								pwd = RegistryFunctions.getProxyPwd().Trim();
 										
 								if ((uid.Length > 0) && (pwd.Length > 0))
-									webName.Proxy.Credentials = new System.Net.NetworkCredential(uid, pwd);
+									server.Proxy.Credentials = new System.Net.NetworkCredential(uid, pwd);
 							}
 						}
 					}
@@ -1874,7 +1866,7 @@ private System.Windows.Forms.Button optimiseButton;
 
 					// The call here serves only to detect a bad serial (status 4 or 10) and renew
 					// it before Groups opens. With no key, no call is made.
-					result = webName.GetCreditsLeft(serialNumber, secret, ref countLeft);
+					result = server.GetCreditsLeft(serialNumber, secret, ref countLeft);
 					if ((result == 4) || (result == 10))
 					{	//serial bad, so get new one, get new serN then retry = OK
 						Zentetro.SMS.Send.SMSFunctions.NewWebSerialNumber();
@@ -1899,7 +1891,7 @@ private System.Windows.Forms.Button optimiseButton;
 			}
 			finally
 			{
-				webProx = null; webName.Dispose(); System.GC.Collect();
+				webProx = null; server.Dispose(); System.GC.Collect();
 			}
 		}
 
