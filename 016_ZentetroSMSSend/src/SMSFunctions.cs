@@ -264,18 +264,18 @@ namespace Zentetro.SMS.Send
         {
             try
             {
-                string _username = RegistryFunctions.getUsername();
-                string _password = RegistryFunctions.getPassword();
-                string _distributor;
+                string username = RegistryFunctions.getUsername();
+                string password = RegistryFunctions.getPassword();
+                string distributor;
                 // The distributor code depends on the Distributor application key; keep it the
                 // same as in NewWebSerialNumber.
                 if (RegistryFunctions.ZentetroApplicationKey("Distributor") == "Dalvedor")
-                    _distributor = "3987";
+                    distributor = "3987";
                 else
-                    _distributor = "3986";
+                    distributor = "3986";
 
                 rcClient.AsyncMode = 1;
-                rcClient.Login(_username, _password, _distributor);
+                rcClient.Login(username, password, distributor);
                 NewSerial = true;
             }
             catch (Exception ex)
@@ -436,7 +436,7 @@ namespace Zentetro.SMS.Send
         {
             try
             {
-                string _statusMsg = "";
+                string statusMsg = "";
 
                 if (status == 0)
                     OnOperationComplete("");
@@ -445,19 +445,19 @@ namespace Zentetro.SMS.Send
                     switch (status)
                     {
                         case 0:
-                            _statusMsg = "all is well";
+                            statusMsg = "all is well";
                             break;
                         case 4:
-                            _statusMsg = "Incorrect password, please check your password and try again";
+                            statusMsg = "Incorrect password, please check your password and try again";
                             break;
                         case 99:
-                            _statusMsg = "Server to busy to process transaction, please try sending the message again";
+                            statusMsg = "Server to busy to process transaction, please try sending the message again";
                             break;
                         default:
-                            _statusMsg = "General Error";
+                            statusMsg = "General Error";
                             break;
                     }
-                    OnOperationComplete(_statusMsg);
+                    OnOperationComplete(statusMsg);
                 }
             }
             catch (Exception ex)
@@ -501,11 +501,9 @@ namespace Zentetro.SMS.Send
 
         public string GetSuccessNumbers()
         {
-            string SuccessNum = "";
             try
             {
-                SuccessNum = rcService.MessageIDs;
-                return SuccessNum;
+                return rcService.MessageIDs;
             }
             catch (Exception ex)
             {
@@ -539,7 +537,7 @@ namespace Zentetro.SMS.Send
         private void sendMessage(string errorMessage, int status)
         {
             int returnStatus = 0;
-            int totalSucces = 0;
+            int totalSuccess = 0;
             int totalMessages = 0;
             string nList = "";
             string successNumbers = "";
@@ -604,7 +602,7 @@ namespace Zentetro.SMS.Send
 
                 if (errorMessage == "")
                 {
-                    totalSucces = 0;
+                    totalSuccess = 0;
                     for (int i = 0; i < nMessages.Length; i++)
                     {
                         if (ScheduleDate != 0)
@@ -649,7 +647,7 @@ namespace Zentetro.SMS.Send
                         else if ((returnStatus != 0)&&(returnStatus != 8))
                         {
                             statusForm.ErrorMsg = SendSMSFunctions.ErrorMessage(returnStatus, SendSMSFunctions.FailedNumbers(nList, GetSuccessNumbers()));
-                            statusForm.totalSuccess = totalSucces;
+                            statusForm.totalSuccess = totalSuccess;
                             numberList = nList.Split(';');
                             if(!IsReminder)
                                 statusForm.ShowDialog();
@@ -671,7 +669,7 @@ namespace Zentetro.SMS.Send
                                 foreach (string sn in successNumbers.Split(','))
                                 {
                                     if (sn != "")
-                                        totalSucces++;
+                                        totalSuccess++;
                                 }
                             }
                         }
@@ -688,7 +686,7 @@ namespace Zentetro.SMS.Send
                                 successList[j]);
                     }
 
-                    statusForm.totalSuccess = totalSucces;
+                    statusForm.totalSuccess = totalSuccess;
                     // Only the last segment's status decides whether success is shown and
                     // SMSMessageComplete is raised.
                     if (returnStatus == 0)
