@@ -99,13 +99,10 @@ namespace Zentetro.SMS.SentItems
         /// </summary>
         private static string ActivityLogLocation()
         {
-            string strLocation = "";
-
             try
             {
                 //My Documents folder location.
-                strLocation = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal).ToString();
-                return strLocation;
+                return Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             }
             catch (Exception ex)
             {
@@ -137,30 +134,30 @@ namespace Zentetro.SMS.SentItems
                 XmlNode parentNode = doc.SelectSingleNode("SentItem");
 
                 //Add child nodes.
-                XmlElement node1 = addElement(doc, (XmlElement)parentNode, "SMSMessage");
-                XmlElement node2 = addElement(doc, node1, "Account");
-                XmlElement node3 = addElement(doc, node1, "Message");
-                XmlElement node4 = addElement(doc, node1, "Error");
+                XmlElement smsMessageNode = addElement(doc, (XmlElement)parentNode, "SMSMessage");
+                XmlElement accountNode = addElement(doc, smsMessageNode, "Account");
+                XmlElement messageNode = addElement(doc, smsMessageNode, "Message");
+                XmlElement errorNode = addElement(doc, smsMessageNode, "Error");
 
                 //Populate child nodes
-                addTextElement(doc, node3, "DateSent", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"));
-                addTextElement(doc, node3, "MessageType", msgType);
+                addTextElement(doc, messageNode, "DateSent", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"));
+                addTextElement(doc, messageNode, "MessageType", msgType);
                 // Only an exactly empty error string counts as success; a null errorMsg is not
                 // equal to "" and is recorded as Failed.
-                addTextElement(doc, node3, "MessageStatus", (errorMsg == "" ? "Completed" : "Failed"));
-                addTextElement(doc, node3, "MessageRecipient", recipients);
-                addTextElement(doc, node3, "SMSMessage", message);
-                addTextElement(doc, node3, "MessageID", MessageId);
+                addTextElement(doc, messageNode, "MessageStatus", (errorMsg == "" ? "Completed" : "Failed"));
+                addTextElement(doc, messageNode, "MessageRecipient", recipients);
+                addTextElement(doc, messageNode, "SMSMessage", message);
+                addTextElement(doc, messageNode, "MessageID", MessageId);
 
-                addTextElement(doc, node2, "AccountName", Zentetro.RegistryFunctions.RegistryFunctions.getUsername());
+                addTextElement(doc, accountNode, "AccountName", Zentetro.RegistryFunctions.RegistryFunctions.getUsername());
                 // Written after the username, so it is never the value shown in the Account
                 // column.
-                addTextElement(doc, node2, "AccountName", Zentetro.RegistryFunctions.RegistryFunctions.getOriginator());
+                addTextElement(doc, accountNode, "AccountName", Zentetro.RegistryFunctions.RegistryFunctions.getOriginator());
 
-                addTextElement(doc, node4, "ErrorMessage", errorMsg);
+                addTextElement(doc, errorNode, "ErrorMessage", errorMsg);
                 // Uses the same empty-string test as MessageStatus so the attribute and the status
                 // always agree.
-                node4.SetAttribute("ErrorOccured", (errorMsg == "" ? "false" : "true"));
+                errorNode.SetAttribute("ErrorOccured", (errorMsg == "" ? "false" : "true"));
 
                 doc.Save(ActivityLogLocation() + "\\EmailSMS_ActivityLog_NS.xml");
             }
